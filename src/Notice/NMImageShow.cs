@@ -1,0 +1,26 @@
+namespace RenveBex.Notice
+{
+    /// <summary>
+    /// Declared in NMImageSwitch.cs; the class is NMImageShow and sends NoticeCode.ImageShow.
+    /// </summary>
+    internal class NMImageShow : NoticeMessage
+    {
+        /// <summary>
+        /// 指定の画像IDを返します。
+        /// </summary>
+        public uint ImageID { get; private set; }
+
+        /// <summary>
+        /// コンストラクタです。
+        /// </summary>
+        /// <param name="image_id">指定の画像IDを設定します。</param>
+        public NMImageShow(uint image_id) : base()
+        {
+            // 通知コード
+            this.Notice = NoticeCode.ImageShow;
+
+            // パラメータ指定
+            ImageID = image_id;
+        }
+    }
+}

@@ -1,0 +1,59 @@
+namespace RenveBex.Request
+{
+    /// <summary>
+    /// Asks the drawing side to rebuild one image's view; the view size travels with the request so
+    /// the image is sized to the area at that moment.
+    /// </summary>
+    class RMViewRefresh : RequestMessage
+    {
+        public uint ImageID
+        {
+            get;
+            private set;
+        }
+
+        public int ViewAreaWidth
+        {
+            get;
+            private set;
+        }
+
+        public int ViewAreaHeight
+        {
+            get;
+            private set;
+        }
+
+        public RMViewRefresh(MessageManager<Notice.NoticeMessage> response_manager, uint image_id, int view_area_width, int view_area_height)
+            : base(response_manager)
+        {
+            Request = RequestCode.ViewRefresh;
+
+            ImageID = image_id;
+            ViewAreaWidth = view_area_width;
+            ViewAreaHeight = view_area_height;
+        }
+    }
+
+    /// <summary>
+    /// Carries the new sub colour index.
+    /// </summary>
+    class RMColorSub : RequestMessage
+    {
+        // 色番号
+        public byte ColorIndex
+        {
+            get;
+            private set;
+        }
+
+        // コンストラクタ
+        public RMColorSub(MessageManager<Notice.NoticeMessage> response_manager, byte color_index)
+            : base(response_manager)
+        {
+            Request = RequestCode.ColorSub;
+
+            ColorIndex = color_index;
+        }
+    }
+}
