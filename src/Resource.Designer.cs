@@ -411,7 +411,7 @@ namespace RenveBex {
         }
         
         /// <summary>
-        ///   エクスポートが正常に完了しました. に類似している型 System.String のローカライズされた文字列を検索します。
+        ///   エクスポートに失敗しました. に類似している型 System.String のローカライズされた文字列を検索します。
         /// </summary>
         internal static string MESSAGE_FILE_EXPORT_ERROR {
             get {
@@ -420,7 +420,7 @@ namespace RenveBex {
         }
         
         /// <summary>
-        ///   エクスポートに失敗しました. に類似している型 System.String のローカライズされた文字列を検索します。
+        ///   エクスポートが正常に完了しました. に類似している型 System.String のローカライズされた文字列を検索します。
         /// </summary>
         internal static string MESSAGE_FILE_EXPORT_NORMAL {
             get {

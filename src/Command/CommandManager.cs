@@ -4,7 +4,6 @@ using System.Drawing.Drawing2D;
 using System.Collections.Generic;
 using RenveBex.Notice;
 using RenveBex.Request;
-using RenveBex.Drawing;
 using RenveBex.DataModel;
 using RenveBex.DrawSystem;
 using System.Threading;

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Threading;
 
 using RenveBex.DrawSystem;
-using MagicLibrary;
 
 namespace RenveBex.DataModel {
 	/// <summary>

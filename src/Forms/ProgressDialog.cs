@@ -133,26 +133,4 @@ namespace RenveBex.Forms
             }
         }
     }
-    /// <summary>
-    /// 進捗バーのカウントの表示方法を指定する列挙型です。
-    /// </summary>
-    public enum ProgressCounterCode
-    {
-        /// <summary>
-        /// カウントは整数値で表示されます。
-        /// </summary>
-        Numeric,
-
-        /// <summary>
-        /// カウントは割合に変換されて表示されます。
-        /// </summary>
-        Percentage
-    }
-
-    /// <summary>
-    /// Must set both outs with 0 &lt;= value &lt;= count, or assigning them to the progress bar
-    /// throws.
-    /// </summary>
-    public delegate void GetProgress(ProgressCounterCode counter_code, out int count, out int value);
-
 }

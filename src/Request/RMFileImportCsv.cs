@@ -1,5 +1,4 @@
 using RenveBex.Notice;
-using MagicLibrary;
 using System.Text;
 
 namespace RenveBex.Request

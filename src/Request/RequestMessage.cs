@@ -1,5 +1,4 @@
 using RenveBex.Notice;
-using MagicLibrary;
 
 namespace RenveBex.Request
 {

@@ -1,0 +1,65 @@
+namespace RenveBex.Request
+{
+    /// <summary>
+    /// Edit-Paste Pixels 要求メッセージクラス
+    /// </summary>
+    class RMEditPastePixels : RequestMessage
+    {
+        /// <summary>
+        /// 画像ID
+        /// </summary>
+        public uint ImageID { get; private set; }
+
+        /// <summary>
+        /// 表示域の幅
+        /// </summary>
+        public int ViewAreaWidth { get; private set; }
+
+        /// <summary>
+        /// 表示域の高さ
+        /// </summary>
+        public int ViewAreaHeight { get; private set; }
+
+        /// <summary>
+        /// 貼り付け先の開始行位置(行番号)
+        /// </summary>
+        public int Row { get; private set; }
+
+        /// <summary>
+        /// 貼り付け先の開始列位置(列番号)
+        /// </summary>
+        public int Column { get; private set; }
+
+        /// <summary>
+        /// 貼り付けるドットパターン
+        /// </summary>
+        public DataModel.PaintPixels Source { get; private set; }
+
+        /// <summary>
+        /// Edit-Paste Pixels 要求メッセージのインスタンスを作成します。
+        /// </summary>
+        /// <param name="response_manager">応答元コマンドのメッセージ管理クラス</param>
+        /// <param name="image_id">表示域画像ID</param>
+        /// <param name="view_area_width">表示域の幅</param>
+        /// <param name="view_area_height">表示域の高さ</param>
+        /// <param name="row">開始行位置(行番号)</param>
+        /// <param name="column">開始列位置(列番号)</param>
+        /// <param name="source">貼り付けるドットパターン</param>
+        public RMEditPastePixels(MessageManager<Notice.NoticeMessage> response_manager,
+                            uint image_id,
+                            int view_area_width, int view_area_height,
+                            int row, int column,
+                            DataModel.PaintPixels source)
+            : base(response_manager)
+        {
+            Request = RequestCode.EditPaste;
+
+            ImageID = image_id;
+            ViewAreaWidth = view_area_width;
+            ViewAreaHeight = view_area_height;
+            Row = row;
+            Column = column;
+            Source = source;
+        }
+    }
+}
