@@ -160,12 +160,13 @@ namespace RenveBex.UserControls {
 
         /// <summary>
         /// 表示領域コントロール
-        /// ダブルバッファで描画し、クリックでフォーカスを受け取ります。
+        /// クリックでフォーカスを受け取ります。
         /// </summary>
         private sealed class ViewAreaControl : Control {
             public ViewAreaControl() {
-                SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint |
-                    ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw |
+                // No OptimizedDoubleBuffer: under Mono its back buffer drops an image drawn larger
+                // than the control, and the image buffer is as large as the whole draw area.
+                SetStyle(ControlStyles.UserPaint | ControlStyles.AllPaintingInWmPaint | ControlStyles.ResizeRedraw |
                     ControlStyles.Selectable, true);
                 this.TabStop = true;
             }

@@ -146,6 +146,8 @@ namespace Crownwood.Magic.Controls {
             label.Padding = new Padding(6, 3, 6, 3);
             label.Margin = new Padding(0, 2, 2, 0);
             label.TextAlign = ContentAlignment.MiddleCenter;
+            // Under Mono, GDI text rendering leaves a padded AutoSize label blank.
+            label.UseCompatibleTextRendering = true;
             return label;
         }
     }
