@@ -2588,6 +2588,9 @@ namespace RenveBex.Forms {
             // キーイベントを送信する。
             this.OM.KeyDown((ImageView)sender, e);
 
+            // Escape may have ended the tool, so the tool buttons follow the active operation.
+            this._paint_tool_box.UpdateStatus();
+
             // 描画内容を更新する。
             this._update_view = true;
         }
