@@ -25,10 +25,9 @@ namespace RenveBex.DataModel
         /// </summary>
         public bool CanRedo
         {
-            // The last decide point holds the snapshot of the state before the most recent undo,
-            // so redo is possible only while the cursor is two or more below the end; e.g. 3
-            // points and index 0 allows redo, index 1 does not.
-            get { return (_index == NONE ? 0 : _index + 1) < _decide_points.Count - 1; }
+            // Every decide point above the cursor can be redone; e.g. 3 points and index 1 allows
+            // redo, index 2 does not.
+            get { return (_index == NONE ? 0 : _index + 1) < _decide_points.Count; }
         }
         /// <summary>
         /// 前回保存時から更新されているかを返すプロパティ
@@ -187,18 +186,13 @@ namespace RenveBex.DataModel
             {
                 if (CanUndo)
                 {
-                    // Only the first undo from the newest state needs to record the current state,
-                    // so redo can return to it.
-                    bool add_history = _index == _decide_points.Count - 1;
+                    // The point at the cursor holds the state before that decision.
+                    modify_id = RestoreData(_index, data_set, false);
                     // Undoing the first point moves to NONE, not to -1 arithmetic on a valid
                     // index.
                     _index = _index == 0 ? NONE : _index - 1;
-                    // Items are restored from the point after the new cursor, i.e. the state
-                    // before that decision.
-                    modify_id = RestoreData(_index, data_set, add_history);
                 }
-                // Clears the pending lists, which RestoreData has already appended when it
-                // recorded history.
+                // Drops the pending items of an unfinished operation.
                 Reject();
             }
             return modify_id;
@@ -215,9 +209,8 @@ namespace RenveBex.DataModel
                 if (CanRedo)
                 {
                     _index = _index == NONE ? 0 : _index + 1;
-                    // Redo never records history, since the snapshot it moves toward already
-                    // exists.
-                    modify_id = RestoreData(_index, data_set, false);
+                    // After its undo the point holds the state after that decision.
+                    modify_id = RestoreData(_index, data_set, true);
                 }
                 Reject();
             }
@@ -227,90 +220,78 @@ namespace RenveBex.DataModel
         /// 指定位置から情報を復元する
         /// </summary>
         /// <param name="index"></param>
-        /// <returns>前の項目から復元した画像の中で最も若いID</returns>
-        private uint RestoreData(int index, DataPackage data_set, bool add_history)
+        /// <returns>復元した画像のID</returns>
+        private uint RestoreData(int index, DataPackage data_set, bool forward)
         {
-            int last_count = 0;
-            int start_index = 0;
-            if (index != NONE)
-            {
-                // Restores the items belonging to the point just after index; with NONE that is
-                // point 0, starting from item 0.
-                last_count = index + 1;
-                start_index = _decide_points[index].ItemCount;
-            }
-            int end_index = _decide_points[last_count].ItemCount;
+            int start_index = index == 0 ? 0 : _decide_points[index - 1].ItemCount;
+            int end_index = _decide_points[index].ItemCount;
             uint modify_id = uint.MaxValue;
-            // Walks backwards so that when one kind appears more than once, the earliest item in
-            // the range is the one left applied.
-            for (int i = end_index - 1; i >= start_index; --i)
+            // Each item is swapped with a copy of the state it replaces, so the point then holds
+            // what the opposite step restores. Undo walks backwards and redo forwards, so when one
+            // kind appears more than once, each step reverses the other's swaps in order.
+            for (int n = start_index; n < end_index; ++n)
             {
+                int i = forward ? n : start_index + end_index - 1 - n;
                 HistoryItem item = _items[i];
                 uint parent_id = item.ParentID;
                 switch (item.HistoryDataType)
                 {
                     case HistoryDataCode.CirclePixelList:
-                        // The current state is snapshotted into the pending list before being
-                        // replaced, so it can be redone later.
-                        if (add_history) { AddHistory(new ItemManager<DrawPixel>(data_set.DrawCirclePixels)); }
+                        _items[i] = new ItemManager<DrawPixel>(data_set.DrawCirclePixels);
                         data_set.DrawCirclePixels = (ItemManager<DrawPixel>)item;
                         break;
                     case HistoryDataCode.RectPixelList:
-                        if (add_history) { AddHistory(new ItemManager<DrawPixel>(data_set.DrawRectPixels)); }
+                        _items[i] = new ItemManager<DrawPixel>(data_set.DrawRectPixels);
                         data_set.DrawRectPixels = (ItemManager<DrawPixel>)item;
                         break;
-                    case HistoryDataCode.ImageData:
-                        if (add_history) { AddHistory(new ItemManager<ImagePackage>(data_set.ImageDatas)); }
+                    case HistoryDataCode.ImageDataList:
+                        _items[i] = new ItemManager<ImagePackage>(data_set.ImageDatas);
                         data_set.ImageDatas = (ItemManager<ImagePackage>)item;
                         break;
+                    case HistoryDataCode.ImageData:
+                        {
+                            // A package copy is keyed by its own ID and written back into the
+                            // package that the image's draw engine holds.
+                            ImagePackage image = data_set.ImageDatas[item.ID];
+                            _items[i] = new ImagePackage(image);
+                            image.Name = ((ImagePackage)item).Name;
+                            image.DuplicateCount = ((ImagePackage)item).DuplicateCount;
+                            image.ResetUpdateAllImage();
+                        }
+                        break;
                     case HistoryDataCode.PaintPalette:
-                        if (add_history) { AddHistory(new PaintPalette(data_set.PaintPalette)); }
+                        _items[i] = new PaintPalette(data_set.PaintPalette);
                         data_set.PaintPalette = (PaintPalette)item;
                         break;
                     case HistoryDataCode.EnvDesigner:
-                        if (add_history) { AddHistory(new SettingDesigner(data_set.EnvDesigner)); }
+                        _items[i] = new SettingDesigner(data_set.EnvDesigner);
                         data_set.EnvDesigner = (SettingDesigner)item;
                         break;
                     case HistoryDataCode.EnvPov:
-                        if (add_history) { AddHistory(new SettingPov(data_set.EnvPov)); }
+                        _items[i] = new SettingPov(data_set.EnvPov);
                         data_set.EnvPov = (SettingPov)item;
                         break;
                     case HistoryDataCode.EnvAnimation:
-                        if (add_history) { AddHistory(new SettingAnimation(data_set.EnvAnimation)); }
+                        _items[i] = new SettingAnimation(data_set.EnvAnimation);
                         data_set.EnvAnimation = (SettingAnimation)item;
                         break;
-                    case HistoryDataCode.DrawSketch:
+                    case HistoryDataCode.SketchList:
                         // Per-image items are found by ParentID, so that image must exist in the
                         // current ImageDatas.
-                        if (add_history) { AddHistory(new ItemManager<DrawFigure>(data_set.ImageDatas[parent_id].DrawSketch)); }
+                        _items[i] = new ItemManager<DrawFigure>(data_set.ImageDatas[parent_id].DrawSketch);
                         data_set.ImageDatas[parent_id].DrawSketch = (ItemManager<DrawFigure>)item;
-                        // Keeps the ID of the last per-image item applied; since the loop runs
-                        // backwards this is the earliest one in the range.
                         modify_id = parent_id;
                         break;
                     case HistoryDataCode.PaintPixel:
-                        if (add_history) { AddHistory(new PaintPixels(data_set.ImageDatas[parent_id].PaintPixels)); }
+                        _items[i] = new PaintPixels(data_set.ImageDatas[parent_id].PaintPixels);
                         data_set.ImageDatas[parent_id].PaintPixels = (PaintPixels)item;
                         modify_id = parent_id;
                         break;
                     case HistoryDataCode.EnvDisplay:
-                        if (add_history) { AddHistory(new SettingDisplay(data_set.ImageDatas[parent_id].EnvDisplay)); }
+                        _items[i] = new SettingDisplay(data_set.ImageDatas[parent_id].EnvDisplay);
                         data_set.ImageDatas[parent_id].EnvDisplay = (SettingDisplay)item;
                         modify_id = parent_id;
                         break;
-                }
-            }
-            // The pending snapshots form an extra point at the end, which is what CanRedo later
-            // counts.
-            if (add_history)
-            {
-                // 保留リストを元アイテムリストにアペンド
-                if (_temp_items.Count > 0 || _temp_figures.Count > 0)
-                {
-                    _items.AddRange(_temp_items);
-                    _figures.AddRange(_temp_figures);
-                    // No cursor change here; the cursor stays on the restored point.
-                    _decide_points.Add(new DecideInfo(_items.Count, _figures.Count, modify_id));
                 }
             }
             // IDが指定されている場合は指定されたIDを返すようにする
@@ -320,7 +301,7 @@ namespace RenveBex.DataModel
                 // decide point is used instead.
                 return modify_id;
             }
-            return _decide_points[last_count].ImageID;
+            return _decide_points[index].ImageID;
 
         }
         /// <summary>
