@@ -354,24 +354,37 @@ namespace RenveBex.Forms {
                     case NoticeCode.ImageRemove: {
                             Notice.NMImageRemove nm_remove = (Notice.NMImageRemove)notice;
                             RemoveImageView(nm_remove.ImageID);
+                            UpdateMenu();
                         }
                         break;
 
                     case NoticeCode.ImageRename: {
                             Notice.NMImageRename nm_rename = (Notice.NMImageRename)notice;
                             RenameImageView(nm_rename.ImageID, nm_rename.ImageName);
+                            UpdateMenu();
                         }
                         break;
 
                     case NoticeCode.ImageDuplicateCount:
                         UpdateProperty();
+                        UpdateMenu();
                         break;
 
                     case NoticeCode.ImageSequence: {
                             Notice.NMImageSequence nm_sequence = (Notice.NMImageSequence)notice;
+                            // Undo and redo can bring back images whose item and tab were
+                            // removed, and restore names; their pages are kept in _tab_page_list.
+                            foreach (uint id in nm_sequence.Sequnece) {
+                                if (_image_list_box.ImageExist(id) == false) {
+                                    _image_list_box.AddItem(id, "");
+                                    _image_tab.TabPages.Add(_tab_page_list[id]);
+                                }
+                                RenameImageView(id, this.CM.GetImageName(id));
+                            }
                             _image_list_box.ChangeItemSequence(nm_sequence.Sequnece);
                             UpdateTabPages();
                             UpdateProperty();
+                            UpdateMenu();
                         }
                         break;
 
@@ -1223,6 +1236,15 @@ namespace RenveBex.Forms {
                 Keys.V | Keys.Control);
             this._menu_edit_delete = new ToolStripMenuItem(
                 Resource.MENU_EDIT_DELETE, null, new EventHandler(this.OnEditDelete));
+            // Mono drops the shortcut given to the constructor; it must be set before the item is
+            // added, or Mono does not register it.
+            this._menu_edit_undo.ShortcutKeys = Keys.Z | Keys.Control;
+            this._menu_edit_redo.ShortcutKeys = Keys.Y | Keys.Control;
+            this._menu_edit_copy.ShortcutKeys = Keys.C | Keys.Control;
+            this._menu_edit_paste.ShortcutKeys = Keys.V | Keys.Control;
+            this._menu_edit.DropDownItems.Add(this._menu_edit_undo);
+            this._menu_edit.DropDownItems.Add(this._menu_edit_redo);
+            this._menu_edit.DropDownItems.Add(new ToolStripSeparator());
             this._menu_edit.DropDownItems.Add(this._menu_edit_copy);
             this._menu_edit.DropDownItems.Add(this._menu_edit_paste);
             this._menu_edit.DropDownItems.Add(this._menu_edit_delete);
@@ -1414,6 +1436,9 @@ namespace RenveBex.Forms {
             tool_strip.Items.Add(this._tool_file_new);
             tool_strip.Items.Add(this._tool_file_open);
             tool_strip.Items.Add(this._tool_file_save);
+            tool_strip.Items.Add(new ToolStripSeparator());
+            tool_strip.Items.Add(this._tool_edit_undo);
+            tool_strip.Items.Add(this._tool_edit_redo);
             tool_strip.Items.Add(new ToolStripSeparator());
             tool_strip.Items.Add(this._tool_view_right_side);
             tool_strip.Items.Add(this._tool_view_left_side);

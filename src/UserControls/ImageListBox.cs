@@ -233,6 +233,7 @@ namespace RenveBex.UserControls {
             foreach (uint id in sequence) {
                 lvImage.Items.Add(dic[id]);
             }
+            SetImageCount();
         }
 
         /// <summary>
