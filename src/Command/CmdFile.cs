@@ -265,6 +265,9 @@ namespace RenveBex.Command {
 			try {
 				PixelFile px = new PixelFile(PixelToBinary());
 				ret_code = px.SaveToBin(filename);
+				if (!ret_code) {
+					Descriptions.Add(px.Description);
+				}
 			}
 			catch (Exception ex) {
 				Descriptions.Add(ex.Message);
@@ -287,6 +290,9 @@ namespace RenveBex.Command {
 					// The repeat counts go to a side file with the same name and a .dup extension,
 					// written only after the CSV save succeeds.
 					df.SaveToTxt(Path.ChangeExtension(filename, DUP_FILE_EXT), enc);
+				}
+				else {
+					Descriptions.Add(px.Description);
 				}
 			}
 			catch (Exception ex) {
@@ -351,9 +357,9 @@ namespace RenveBex.Command {
 						// アニメーション情報が初期状態の場合は現在の情報を変更履歴へ追加する
 						DM.AddHistory(new SettingAnimation(DM.DataSet.EnvAnimation));
 					}
-					// The pool count before import is taken as the first new image's id, on the
-					// assumption that ids run in step with the item count.
-					int first_image_id = DM.DataSet.ImageDatas.Count;
+					// The new frames follow the current animation sequence, so the .dup counts
+					// start at its length before the import.
+					int first_frame_index = DM.DataSet.EnvAnimation.ImageCount;
 					byte[] px_array = BinaryToPixel(px.Binary);
 					image_info = AddPixelImage(px_array, draw_area_width, draw_area_height, dpi_x, dpi_y);
 					//同じファイル名＋拡張子".dup"が存在している場合、重複書き回すの情報を置き換え
@@ -363,7 +369,7 @@ namespace RenveBex.Command {
 					if (File.Exists(dup_filename)) {
 						DuplicateFile dup = new DuplicateFile();
 						if (dup.LoadFromTxt(dup_filename, enc)) {
-							SetDuplicateCountArray(dup.DuplicateCount, first_image_id);
+							SetDuplicateCountArray(dup.DuplicateCount, first_frame_index);
 						}
 						else {
 							Descriptions.Add(dup.Description);

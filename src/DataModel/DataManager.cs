@@ -127,6 +127,8 @@ namespace RenveBex.DataModel {
 			DataSet.EraserSize = 3;
 
 			DataSet.ImageDatas.Initialize();
+			DataSet.DrawCirclePixels.Initialize();
+			DataSet.DrawRectPixels.Initialize();
 
 			// This must come before CreateBaseFigure, which adds figures to History.
 			History.Clear();	//古い履歴があると不整合が発生する為、初期化する

@@ -245,6 +245,7 @@ namespace RenveBex.FileInterface
             catch (Exception e)
             {
                 Description = e.Message;
+                is_success = false;
             }
             return is_success;
         }
