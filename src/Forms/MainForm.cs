@@ -1180,15 +1180,17 @@ namespace RenveBex.Forms {
             menu_strip.Items.Add(this._menu_help);
 
             // ファイルメニューを作成する。
+            // The keys are set through ShortcutKeys because Mono drops those given to the
+            // four-argument constructor.
             this._menu_file_new = new ToolStripMenuItem(
-                Resource.MENU_FILE_NEW, null, new EventHandler(this.OnFileNew),
-                Keys.N | Keys.Control);
+                Resource.MENU_FILE_NEW, null, new EventHandler(this.OnFileNew));
+            this._menu_file_new.ShortcutKeys = Keys.N | Keys.Control;
             this._menu_file_open = new ToolStripMenuItem(
-                Resource.MENU_FILE_OPEN, null, new EventHandler(this.OnFileOpen),
-                Keys.O | Keys.Control);
+                Resource.MENU_FILE_OPEN, null, new EventHandler(this.OnFileOpen));
+            this._menu_file_open.ShortcutKeys = Keys.O | Keys.Control;
             this._menu_file_save = new ToolStripMenuItem(
-                Resource.MENU_FILE_SAVE, null, new EventHandler(this.OnFileSave),
-                Keys.S | Keys.Control);
+                Resource.MENU_FILE_SAVE, null, new EventHandler(this.OnFileSave));
+            this._menu_file_save.ShortcutKeys = Keys.S | Keys.Control;
             this._menu_file_saveas = new ToolStripMenuItem(
                 Resource.MENU_FILE_SAVE_AS, null, new EventHandler(this.OnFileSaveas));
             this._menu_file_import = new ToolStripMenuItem(
