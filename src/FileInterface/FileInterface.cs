@@ -330,8 +330,8 @@ namespace RenveBex.FileInterface
             Extension = blockExtension;
             index += EXTENSION_LENGTH;
 
-            // Itemサイズ
-            this.Size = BitConverter.ToInt32(source, index);
+            // Itemサイズ(recomputed from the value size at the end, as FIBlock recomputes its
+            // own, so a damaged size field cannot make the reader stand still)
             index += SIZE_LENGTH;
 
             // 値のサイズ
@@ -344,6 +344,7 @@ namespace RenveBex.FileInterface
             {
                 _value.Add(source[index++]);
             }
+            SetSize();
         }
 
         public int GetValueToInt()
