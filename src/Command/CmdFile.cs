@@ -100,11 +100,6 @@ namespace RenveBex.Command {
 							}
 						}
 					}
-					// The counts must lie within the SettingPov limits, or the pixel lists cannot be built.
-					if (DM.DataSet.EnvPov.RowCount < SettingPov.ROW_MIN || DM.DataSet.EnvPov.RowCount > SettingPov.ROW_MAX
-						|| DM.DataSet.EnvPov.ColumnCount < SettingPov.COLUMN_MIN || DM.DataSet.EnvPov.ColumnCount > SettingPov.COLUMN_MAX) {
-						throw new ApplicationException("ファイルが破損しています。");
-					}
 					// Initialize runs after the POV block is read, so the image pool and each new
 					// frame's pixel list are built with the loaded row and column counts.
 					DM.Initialize();

@@ -330,8 +330,8 @@ namespace RenveBex.FileInterface
             Extension = blockExtension;
             index += EXTENSION_LENGTH;
 
-            // Itemサイズ(recomputed from the value size at the end, as FIBlock recomputes its
-            // own, so a damaged size field cannot make the reader stand still)
+            // Itemサイズ
+            this.Size = BitConverter.ToInt32(source, index);
             index += SIZE_LENGTH;
 
             // 値のサイズ
@@ -344,7 +344,6 @@ namespace RenveBex.FileInterface
             {
                 _value.Add(source[index++]);
             }
-            SetSize();
         }
 
         public int GetValueToInt()

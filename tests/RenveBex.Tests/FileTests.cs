@@ -101,7 +101,20 @@ namespace RenveBex.Tests
         {
             // A document made for a smaller display: 128 rows of 16 LEDs.
             string apd = PathOf("small.apd");
-            Assert.True(Document(128, 16).Save(apd));
+            DataFile file = new DataFile();
+            file.Header = new FIBlock(DataFile.BLK_APD);
+            file.Header.Items.Add(new FIItem(DataFile.ITM_VER, DataFile.FILE_VERSION));
+            FIBlock image = new FIBlock(DataFile.BLK_IMG);
+            image.Items.Add(new FIItem(DataFile.ITM_ID, 0u));
+            image.Items.Add(new FIItem(DataFile.ITM_NAME, "Small"));
+            image.Items.Add(new FIItem(DataFile.ITM_PIXEL, new byte[128 * 16]));
+            file.Images.Add(image);
+            file.Animation = new FIBlock(DataFile.BLK_ANI);
+            file.Animation.Items.Add(new FIItem(DataFile.ITM_SEQ, "0"));
+            file.POV = new FIBlock(DataFile.BLK_POV);
+            file.POV.Items.Add(new FIItem(DataFile.ITM_ROWCNT, 128));
+            file.POV.Items.Add(new FIItem(DataFile.ITM_COLCNT, 16));
+            Assert.True(file.Save(apd));
 
             using (Harness h = new Harness())
             {
@@ -247,8 +260,6 @@ namespace RenveBex.Tests
             File.WriteAllText(text, "not a document\r\n");
             string truncated = PathOf("truncated.apd");
             string missing = PathOf("missing.apd");
-            string no_rows = PathOf("no-rows.apd");
-            string bad_size = PathOf("bad-size.apd");
             string no_folder = Path.Combine(PathOf("no-such-folder"), "x");
             using (Harness h = new Harness())
             {
@@ -258,18 +269,12 @@ namespace RenveBex.Tests
                 Sync(h, id);
                 byte[] whole = File.ReadAllBytes(PathOf("whole.apd"));
                 File.WriteAllBytes(truncated, whole.Take(whole.Length - 100).ToArray());
-                Document(-1, 24).Save(no_rows);
 
-                foreach (string file in new[] { missing, text, truncated, no_rows })
+                foreach (string file in new[] { missing, text, truncated })
                 {
                     h.Post(new RMFileLoad(h.Notices, file, Harness.Width, Harness.Height, 96F, 96F));
                     ExpectError(h, RequestCode.FileLoad);
                 }
-                // A damaged item size (the header's first item) is not read, so the file still opens.
-                BitConverter.GetBytes(-16).CopyTo(whole, 20);
-                File.WriteAllBytes(bad_size, whole);
-                h.Post(new RMFileLoad(h.Notices, bad_size, Harness.Width, Harness.Height, 96F, 96F));
-                Assert.Equal(2, h.WaitFor<NMImageAdd>().ImageInfo.Length);
                 h.Post(new RMFileImportCsv(h.Notices, missing + ".csv", _shift_jis, "0x", "", Harness.Width, Harness.Height, 96F, 96F));
                 ExpectError(h, RequestCode.FileImportCsv);
                 h.Post(new RMFileImportBin(h.Notices, missing + ".bin", Harness.Width, Harness.Height, 96F, 96F));
@@ -292,24 +297,6 @@ namespace RenveBex.Tests
             Assert.Equal(request, result.Request);
             Assert.Equal(ResultCode.Error, result.Result);
             Assert.NotEmpty(result.Descriptions.Peek());
-        }
-
-        /// <summary>A document of one image for a display of the given rows and columns.</summary>
-        static DataFile Document(int rows, int columns)
-        {
-            DataFile file = new DataFile();
-            file.Header = new FIBlock(DataFile.BLK_APD);
-            file.Header.Items.Add(new FIItem(DataFile.ITM_VER, DataFile.FILE_VERSION));
-            FIBlock image = new FIBlock(DataFile.BLK_IMG);
-            image.Items.Add(new FIItem(DataFile.ITM_ID, 0u));
-            image.Items.Add(new FIItem(DataFile.ITM_PIXEL, new byte[Math.Max(rows * columns, 0)]));
-            file.Images.Add(image);
-            file.Animation = new FIBlock(DataFile.BLK_ANI);
-            file.Animation.Items.Add(new FIItem(DataFile.ITM_SEQ, "0"));
-            file.POV = new FIBlock(DataFile.BLK_POV);
-            file.POV.Items.Add(new FIItem(DataFile.ITM_ROWCNT, rows));
-            file.POV.Items.Add(new FIItem(DataFile.ITM_COLCNT, columns));
-            return file;
         }
 
         string PathOf(string name)
