@@ -354,12 +354,14 @@ namespace RenveBex.Forms {
                     case NoticeCode.ImageRemove: {
                             Notice.NMImageRemove nm_remove = (Notice.NMImageRemove)notice;
                             RemoveImageView(nm_remove.ImageID);
+                            UpdateProperty();
                         }
                         break;
 
                     case NoticeCode.ImageRename: {
                             Notice.NMImageRename nm_rename = (Notice.NMImageRename)notice;
                             RenameImageView(nm_rename.ImageID, nm_rename.ImageName);
+                            UpdateProperty();
                         }
                         break;
 

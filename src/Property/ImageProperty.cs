@@ -46,7 +46,7 @@ namespace RenveBex.Property {
                 _index = order;
             }
         }
-        [DefaultValue("1")]
+        [DefaultValue(1)]
         [Category("Frame")]
         [Description("Display number of the image. (1~127)")]
         public int Count {
