@@ -355,6 +355,7 @@ namespace RenveBex.Forms {
                             Notice.NMImageRemove nm_remove = (Notice.NMImageRemove)notice;
                             RemoveImageView(nm_remove.ImageID);
                             UpdateMenu();
+                            UpdateProperty();
                         }
                         break;
 
@@ -362,6 +363,7 @@ namespace RenveBex.Forms {
                             Notice.NMImageRename nm_rename = (Notice.NMImageRename)notice;
                             RenameImageView(nm_rename.ImageID, nm_rename.ImageName);
                             UpdateMenu();
+                            UpdateProperty();
                         }
                         break;
 
