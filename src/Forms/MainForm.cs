@@ -2215,6 +2215,7 @@ namespace RenveBex.Forms {
 
             // スプラッシュダイアログを描画する。
             this._splash_dialog.Refresh();
+            Application.DoEvents();
 
             // 設定ファイルを読み込む。
             string config_filename = Path.Combine(this._setting_data_folder, DESIGNER_CONFIG_FILE);
