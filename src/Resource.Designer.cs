@@ -69,7 +69,7 @@ namespace RenveBex {
         }
         
         /// <summary>
-        ///   指定したファイル形式は他アプリケーションでは未対応です. に類似している型 System.String のローカライズされた文字列を検索します。
+        ///   {0} が見つかりませんでした. に類似している型 System.String のローカライズされた文字列を検索します。
         /// </summary>
         internal static string FORMAT_NOT_FOUND {
             get {

@@ -32,7 +32,7 @@ namespace RenveBex.Forms {
         private const string DOCKING_CONFIG_FILE = "DockingConfig.xml";
         private const string DESIGNER_CONFIG_FILE = "DesignerConfig.apc";
         private const string DATA_WRITER_FILE = "PrironorDataWriter.exe";
-        private const string HELP_FILE = @"manual\index.html";
+        private const string HELP_FILE = @"manual/index.html";
 
         // メッセージ処理間隔
         private const int MESSAGE_PROC_INTERVAL = 30;
@@ -2024,7 +2024,13 @@ namespace RenveBex.Forms {
 
             // ヘルプファイルを起動する。
             if (File.Exists(path)) {
-                System.Diagnostics.Process.Start(path);
+                // Mono does not hand a document to the desktop's opener, so xdg-open opens it there.
+                if (Environment.OSVersion.Platform == PlatformID.Unix) {
+                    System.Diagnostics.Process.Start("xdg-open", "\"" + path + "\"");
+                }
+                else {
+                    System.Diagnostics.Process.Start(path);
+                }
             }
             else {
                 string message = Resource.MESSAGE_HELP_NOT_FOUND;
