@@ -68,12 +68,21 @@ namespace RenveBex.Forms {
 		}
 
 		private void llbFenbetoPrironor_LinkClicked( object sender, LinkLabelLinkClickedEventArgs e ) {
-			// Process.Start with a URL opens it in the shell's default handler.
-			System.Diagnostics.Process.Start( PRIRONOR_URL );	//あにぽん作者のページを開く
+			// Process.Start with a URL opens it in the shell's default handler. Mono does not hand
+			// it over, so xdg-open opens it there.
+			if( Environment.OSVersion.Platform == PlatformID.Unix ) {
+				System.Diagnostics.Process.Start( "xdg-open", PRIRONOR_URL );
+			} else {
+				System.Diagnostics.Process.Start( PRIRONOR_URL );	//あにぽん作者のページを開く
+			}
 		}
 
 		private void llbDotnetmagic_LinkClicked( object sender, LinkLabelLinkClickedEventArgs e ) {
-			System.Diagnostics.Process.Start( MAGIC_LIBRARY_URL );	//magicLibraryのページを開く
+			if( Environment.OSVersion.Platform == PlatformID.Unix ) {
+				System.Diagnostics.Process.Start( "xdg-open", MAGIC_LIBRARY_URL );
+			} else {
+				System.Diagnostics.Process.Start( MAGIC_LIBRARY_URL );	//magicLibraryのページを開く
+			}
 		}
 
 		/// <summary>

@@ -209,31 +209,16 @@ namespace RenveBex.Tests
         [Fact]
         public void HelpOpensTheManualBesideTheProgramOrSaysItIsNotFound()
         {
-            // A stand-in xdg-open records what it was asked to open instead of starting a browser.
-            string folder = TempFolder();
-            string marker = Path.Combine(folder, "opened");
-            Script(Path.Combine(folder, "xdg-open"), "echo \"$1\" > '" + marker + "'");
-            string path = Environment.GetEnvironmentVariable("PATH");
-            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
-            try
+            using (MainForm form = new MainForm())
             {
-                using (MainForm form = new MainForm())
-                {
-                    string program_folder = ProgramFolder();
-                    Set(form, "_execute_folder", program_folder);
-                    Assert.Empty(MessagesOf(() => Call(form, "OnHelpHelp", null, EventArgs.Empty)));
-                    Assert.True(Pump(() => File.Exists(marker) && new FileInfo(marker).Length > 0));
-                    Assert.Equal(Path.Combine(program_folder, "manual", "index.html"), File.ReadAllText(marker).Trim());
+                string program_folder = ProgramFolder();
+                Set(form, "_execute_folder", program_folder);
+                Assert.Equal(Path.Combine(program_folder, "manual", "index.html"),
+                    OpenedBy(() => Assert.Empty(MessagesOf(() => Call(form, "OnHelpHelp", null, EventArgs.Empty)))));
 
-                    Set(form, "_execute_folder", Path.Combine(folder, "none"));
-                    Assert.Equal(new[] { Resource.MESSAGE_HELP_NOT_FOUND },
-                        MessagesOf(() => Call(form, "OnHelpHelp", null, EventArgs.Empty)));
-                }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("PATH", path);
-                Directory.Delete(folder, true);
+                Set(form, "_execute_folder", Path.Combine(program_folder, "none"));
+                Assert.Equal(new[] { Resource.MESSAGE_HELP_NOT_FOUND },
+                    MessagesOf(() => Call(form, "OnHelpHelp", null, EventArgs.Empty)));
             }
         }
 
@@ -241,12 +226,14 @@ namespace RenveBex.Tests
         public void AboutShowsNameVersionCompanyCopyrightAndTheLinks()
         {
             string[] texts = null;
+            string opened = null;
             using (MainForm form = new MainForm())
             {
                 Call(form, "InitializeField");
                 WhileModal(() => Call(form, "OnHelpAbout", null, EventArgs.Empty), dialog => {
                     texts = Array.ConvertAll(new[] { "lblApplicationName", "lblVersion", "lblCompany", "lblCopyright",
                         "llbFenbetoPrironor", "llbDotnetmagic" }, name => Get<Control>(dialog, name).Text);
+                    opened = OpenedBy(() => Call(dialog, "llbDotnetmagic_LinkClicked", null, null));
                     dialog.Close();
                 });
             }
@@ -254,6 +241,7 @@ namespace RenveBex.Tests
                 BindingFlags.NonPublic | BindingFlags.Static).GetRawConstantValue();
             Assert.Equal(new[] { "RenveBex", "Version 1.0.0.0", "Produced by RenveBex Project",
                 "Copyright (C) RenveBex Project", "Prironor のページ", magic_url }, texts);
+            Assert.Equal(magic_url, opened);
         }
 
         // ---- helpers ----
@@ -316,6 +304,30 @@ namespace RenveBex.Tests
                 Thread.Sleep(10);
             }
             return done();
+        }
+
+        /// <summary>
+        /// Runs body with a stand-in xdg-open on the PATH, which records what it was asked to open
+        /// instead of starting a browser, and returns that.
+        /// </summary>
+        private static string OpenedBy(Action body)
+        {
+            string folder = TempFolder();
+            string marker = Path.Combine(folder, "opened");
+            Script(Path.Combine(folder, "xdg-open"), "echo \"$1\" > '" + marker + "'");
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            try
+            {
+                body();
+                Pump(() => File.Exists(marker) && new FileInfo(marker).Length > 0);
+                return File.Exists(marker) ? File.ReadAllText(marker).Trim() : null;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Directory.Delete(folder, true);
+            }
         }
 
         /// <summary>The build output that holds RenveBex.exe (not the runner's shadow copy).</summary>
