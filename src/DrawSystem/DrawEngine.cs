@@ -919,10 +919,11 @@ namespace RenveBex.DrawSystem
                 var ax = DispX_ConsiderView(0);
                 var ay = DispY(end_point_y);
                 // The width is taken as a screen difference, so on the left side, where X is
-                // mirrored, it comes out negative.
+                // mirrored, it comes out negative. A rectangle of negative width is not filled,
+                // so there it starts from the figure's left edge instead.
                 var width = DispX_ConsiderView(base_point_x) - ax;
                 var height = DispY(0) - ay;
-                var rect = new RectangleF(ax, ay, width, height);
+                var rect = new RectangleF(Math.Min(ax, ax + width), ay, Math.Abs(width), height);
 
                 path.StartFigure();
                 path.AddRectangle(rect);
