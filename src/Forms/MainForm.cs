@@ -1246,18 +1246,19 @@ namespace RenveBex.Forms {
                 Resource.MENU_VIEW_CIRCLE_LAYOUT, null, new EventHandler(this.OnViewCircleLayout));
             this._menu_view_rectangle_layout = new ToolStripMenuItem(
                 Resource.MENU_VIEW_RECTANGLE_LAYOUT, null, new EventHandler(this.OnViewRectangleLayout));
+            // Mono's constructor that takes shortcut keys drops them, so they are set afterwards.
             this._menu_view_zoom_in = new ToolStripMenuItem(
-                Resource.MENU_VIEW_ZOOM_IN, null, new EventHandler(this.OnViewZoomIn),
-                Keys.Add | Keys.Control);
+                Resource.MENU_VIEW_ZOOM_IN, null, new EventHandler(this.OnViewZoomIn));
+            this._menu_view_zoom_in.ShortcutKeys = Keys.Add | Keys.Control;
             this._menu_view_zoom_out = new ToolStripMenuItem(
-                Resource.MENU_VIEW_ZOOM_OUT, null, new EventHandler(this.OnViewZoomOut),
-                Keys.Subtract | Keys.Control);
+                Resource.MENU_VIEW_ZOOM_OUT, null, new EventHandler(this.OnViewZoomOut));
+            this._menu_view_zoom_out.ShortcutKeys = Keys.Subtract | Keys.Control;
             this._menu_view_fit_size = new ToolStripMenuItem(
-                Resource.MENU_VIEW_FIT_SIZE, null, new EventHandler(this.OnViewFitSize),
-                Keys.NumPad0 | Keys.Control);
+                Resource.MENU_VIEW_FIT_SIZE, null, new EventHandler(this.OnViewFitSize));
+            this._menu_view_fit_size.ShortcutKeys = Keys.NumPad0 | Keys.Control;
             this._menu_view_translucent = new ToolStripMenuItem(
-                Resource.MENU_VIEW_TRANSLUCENT, null, new EventHandler(this.OnViewTranslucent),
-                Keys.Decimal | Keys.Control);
+                Resource.MENU_VIEW_TRANSLUCENT, null, new EventHandler(this.OnViewTranslucent));
+            this._menu_view_translucent.ShortcutKeys = Keys.Decimal | Keys.Control;
             this._menu_view.DropDownItems.Add(this._menu_view_paint_tools);
             this._menu_view.DropDownItems.Add(this._menu_view_transform_tools);
             this._menu_view.DropDownItems.Add(this._menu_view_image_list);
@@ -2504,6 +2505,11 @@ namespace RenveBex.Forms {
         private void image_tab_SelectionChanged(object sender, EventArgs e) {
             UpdateMenu();
             UpdateProperty();
+            // The refresh answers with the image's view status, which the status bar shows.
+            ImageView iv = GetActiveImageView();
+            if (iv != null) {
+                this.OM.ViewRefresh(iv.ImageID, iv.ViewArea.ClientSize.Width, iv.ViewArea.ClientSize.Height);
+            }
         }
         #endregion
 
