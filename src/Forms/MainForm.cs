@@ -1195,8 +1195,7 @@ namespace RenveBex.Forms {
             menu_strip.Items.Add(this._menu_help);
 
             // ファイルメニューを作成する。
-            // The keys are set through ShortcutKeys because Mono drops those given to the
-            // four-argument constructor.
+            // Mono's constructor that takes shortcut keys drops them, so they are set afterwards.
             this._menu_file_new = new ToolStripMenuItem(
                 Resource.MENU_FILE_NEW, null, new EventHandler(this.OnFileNew));
             this._menu_file_new.ShortcutKeys = Keys.N | Keys.Control;
@@ -1226,26 +1225,21 @@ namespace RenveBex.Forms {
             this._menu_file.DropDownItems.Add(this._menu_file_exit);
 
             // 編集メニューを作成する。
+            // Mono's constructor that takes shortcut keys drops them, so they are set afterwards.
             this._menu_edit_undo = new ToolStripMenuItem(
-                Resource.MENU_EDIT_UNDO, null, new EventHandler(this.OnEditUndo),
-                Keys.Z | Keys.Control);
+                Resource.MENU_EDIT_UNDO, null, new EventHandler(this.OnEditUndo));
+            this._menu_edit_undo.ShortcutKeys = Keys.Z | Keys.Control;
             this._menu_edit_redo = new ToolStripMenuItem(
-                Resource.MENU_EDIT_REDO, null, new EventHandler(this.OnEditRedo),
-                Keys.Y | Keys.Control);
+                Resource.MENU_EDIT_REDO, null, new EventHandler(this.OnEditRedo));
+            this._menu_edit_redo.ShortcutKeys = Keys.Y | Keys.Control;
             this._menu_edit_copy = new ToolStripMenuItem(
-                Resource.MENU_EDIT_COPY, null, new EventHandler(this.OnEditCopy),
-                Keys.C | Keys.Control);
+                Resource.MENU_EDIT_COPY, null, new EventHandler(this.OnEditCopy));
+            this._menu_edit_copy.ShortcutKeys = Keys.C | Keys.Control;
             this._menu_edit_paste = new ToolStripMenuItem(
-                Resource.MENU_EDIT_PASTE, null, new EventHandler(this.OnEditPaste),
-                Keys.V | Keys.Control);
+                Resource.MENU_EDIT_PASTE, null, new EventHandler(this.OnEditPaste));
+            this._menu_edit_paste.ShortcutKeys = Keys.V | Keys.Control;
             this._menu_edit_delete = new ToolStripMenuItem(
                 Resource.MENU_EDIT_DELETE, null, new EventHandler(this.OnEditDelete));
-            // Mono drops the shortcut given to the constructor; it must be set before the item is
-            // added, or Mono does not register it.
-            this._menu_edit_undo.ShortcutKeys = Keys.Z | Keys.Control;
-            this._menu_edit_redo.ShortcutKeys = Keys.Y | Keys.Control;
-            this._menu_edit_copy.ShortcutKeys = Keys.C | Keys.Control;
-            this._menu_edit_paste.ShortcutKeys = Keys.V | Keys.Control;
             this._menu_edit.DropDownItems.Add(this._menu_edit_undo);
             this._menu_edit.DropDownItems.Add(this._menu_edit_redo);
             this._menu_edit.DropDownItems.Add(new ToolStripSeparator());
