@@ -205,7 +205,7 @@ namespace RenveBex.DataModel
                     ThreadPool.QueueUserWorkItem(state =>
                     {
                         try { search(param); }
-                        finally { param.IsCompleted = true; done.Signal(); }
+                        finally { done.Signal(); }
                     });
                 }
                 done.Signal();
