@@ -54,7 +54,7 @@ namespace RenveBex.Forms
             // 300 ms per tick, so a frame with count 3 stays about 900 ms.
             _timer.Interval = 300;
 
-            // The label stays empty until the first timer tick.
+            // The label stays empty until Load shows the first image.
             lblNumber.Text = "";
         }
 
@@ -115,15 +115,6 @@ namespace RenveBex.Forms
             {
                 ChangeImage(1);
             }
-
-            if (Images.Length > 0)
-            {
-                lblNumber.Text = string.Format("{0}/{1}", _index + 1, Images.Length);
-            }
-            else
-            {
-                lblNumber.Text = "0/0";
-            }
         }
         // ==== イベント ====
 
@@ -171,6 +162,15 @@ namespace RenveBex.Forms
 
                 // 画像切り替え
                 pbImage.Image = Images[_index];
+            }
+
+            if (Images.Length > 0)
+            {
+                lblNumber.Text = string.Format("{0}/{1}", _index + 1, Images.Length);
+            }
+            else
+            {
+                lblNumber.Text = "0/0";
             }
         }
     }

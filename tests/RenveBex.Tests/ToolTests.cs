@@ -109,26 +109,29 @@ namespace RenveBex.Tests
             Assert.Equal(new[] { palette[1].ToArgb(), palette[2].ToArgb(), palette[3].ToArgb() },
                 Array.ConvertAll(data.Images, image => ((Bitmap)image).GetPixel(60, 12).ToArgb()));
 
-            // The form shows them; each timer tick lasts one count of the frame shown.
-            List<int> shown = new List<int>();
+            // The form shows them with their number; each timer tick lasts one count of the frame
+            // shown.
+            List<string> shown = new List<string>();
             using (MainForm form = new MainForm())
             {
                 WhileModal(() => Call(form, "ShowAnimationViewer", data.Images, data.DuplicateCount), dialog => {
                     PictureBox picture = Get<PictureBox>(dialog, "pbImage");
-                    shown.Add(Array.IndexOf(data.Images, picture.Image));
+                    Label number = Get<Label>(dialog, "lblNumber");
+                    Action record = () => shown.Add(Array.IndexOf(data.Images, picture.Image) + " " + number.Text);
+                    record();
                     for (int tick = 0; tick < 6; tick++)
                     {
                         Call(dialog, "timer_Tick", null, EventArgs.Empty);
-                        shown.Add(Array.IndexOf(data.Images, picture.Image));
+                        record();
                     }
                     Get<Button>(dialog, "btnPrev").PerformClick();
-                    shown.Add(Array.IndexOf(data.Images, picture.Image));
+                    record();
                     Get<Button>(dialog, "btnNext").PerformClick();
-                    shown.Add(Array.IndexOf(data.Images, picture.Image));
+                    record();
                     dialog.Close();
                 });
             }
-            Assert.Equal(new[] { 0, 1, 1, 2, 2, 2, 0, 2, 0 }, shown);
+            Assert.Equal(new[] { "0 1/3", "1 2/3", "1 2/3", "2 3/3", "2 3/3", "2 3/3", "0 1/3", "2 3/3", "0 1/3" }, shown);
         }
 
         [Fact]
