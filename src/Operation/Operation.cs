@@ -265,8 +265,8 @@ namespace RenveBex.Operation
         {
             // 押下状態の取得
             ShiftKey = (e.Modifiers & Keys.Shift) == Keys.Shift;
-            // Modifier flags are refreshed on every key event because MouseWheel reads them. A
-            // change made while the view lacks focus is not seen.
+            // Modifier flags are refreshed on every key event because MouseWheel reads them.
+            // OperationManager sets them again from the keyboard at a mouse press or wheel.
             CtrlKey = (e.Modifiers & Keys.Control) == Keys.Control;
             AltKey = (e.Modifiers & Keys.Alt) == Keys.Alt;
 

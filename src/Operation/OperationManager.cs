@@ -130,6 +130,7 @@ namespace RenveBex.Operation
             {
                 int curr = CommandStack.Count - 1;
                 Operation op = CommandStack[curr];
+                SetModifierKeys(op);
                 op.MouseDown(sender, e);
                 // The index was taken before the call, so this removes the entry that handled the
                 // event.
@@ -176,9 +177,22 @@ namespace RenveBex.Operation
             {
                 int curr = CommandStack.Count - 1;
                 Operation op = CommandStack[curr];
+                SetModifierKeys(op);
                 op.MouseWheel(sender, e);
                 if (!op.IsContinue) CommandStack.RemoveAt(curr);
             }
+        }
+
+        /// <summary>
+        /// Gives the operation the keyboard's modifier state at a mouse press or wheel, since the
+        /// view misses the key events that arrive while it lacks focus.
+        /// </summary>
+        private static void SetModifierKeys(Operation op)
+        {
+            Keys modifiers = Control.ModifierKeys;
+            op.ShiftKey = (modifiers & Keys.Shift) == Keys.Shift;
+            op.CtrlKey = (modifiers & Keys.Control) == Keys.Control;
+            op.AltKey = (modifiers & Keys.Alt) == Keys.Alt;
         }
 
         public void KeyDown(ImageView sender, KeyEventArgs e)
@@ -416,6 +430,7 @@ namespace RenveBex.Operation
         public void TransformFlip(TransformDirection flip_direction)
         {
             ImageView view = Parent.GetActiveImageView();
+            if (view == null) return;
             
             RMTransformFlip req = new RMTransformFlip(
                 NoticeQueue, 
@@ -431,6 +446,7 @@ namespace RenveBex.Operation
         public void TransformShift(ShiftDirection direction)
         {
             ImageView view = Parent.GetActiveImageView();
+            if (view == null) return;
 
             RMTransformShift req = new RMTransformShift(
                 NoticeQueue,

@@ -1,6 +1,8 @@
 using System;
 using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
+using System.Windows.Forms;
 using RenveBex.Command;
 using RenveBex.DataModel;
 using RenveBex.Notice;
@@ -69,6 +71,23 @@ namespace RenveBex.Tests
         {
             CM.Stop();
             Thread.Sleep(20);
+        }
+    }
+
+    static class Keyboard
+    {
+        /// <summary>
+        /// Holds down the modifier keys that Control.ModifierKeys reads, by setting the key state
+        /// that Mono's X11 driver keeps from the key presses that reach the program.
+        /// </summary>
+        public static void Hold(Keys modifiers)
+        {
+            const BindingFlags Any = BindingFlags.Static | BindingFlags.NonPublic;
+            object keyboard = Type.GetType("System.Windows.Forms.XplatUIX11, System.Windows.Forms").GetField("Keyboard", Any).GetValue(null);
+            byte[] state = (byte[])keyboard.GetType().GetField("key_state_table", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(keyboard);
+            state[0x10] = (byte)((modifiers & Keys.Shift) != 0 ? 0x80 : 0);
+            state[0x11] = (byte)((modifiers & Keys.Control) != 0 ? 0x80 : 0);
+            state[0x12] = (byte)((modifiers & Keys.Alt) != 0 ? 0x80 : 0);
         }
     }
 }

@@ -159,19 +159,35 @@ namespace RenveBex.Tests
                 rig.Dot(10, 20, 4);
                 rig.Dot(70, 20, 5);
                 rig.Choose(tool);
-                Raise(rig.View.ViewArea, "OnKeyDown", new KeyEventArgs(Keys.ControlKey | Keys.Control));
-                rig.Mouse("Move", MouseButtons.None, 10, 20);
-                Assert.Same(rig.Form.OC.Picker, rig.View.ViewArea.Cursor);
-                rig.Mouse("Down", MouseButtons.Left, 10, 20);
-                rig.Mouse("Up", MouseButtons.Left, 10, 20);
-                rig.Mouse("Down", MouseButtons.Right, 70, 20);
-                rig.Mouse("Up", MouseButtons.Right, 70, 20);
+                // Ctrl goes down while the tool box has the focus, so the view sees no key event.
+                Keyboard.Hold(Keys.Control);
+                try
+                {
+                    rig.Mouse("Down", MouseButtons.Left, 10, 20);
+                    rig.Mouse("Up", MouseButtons.Left, 10, 20);
+                    rig.Mouse("Down", MouseButtons.Right, 70, 20);
+                    rig.Mouse("Up", MouseButtons.Right, 70, 20);
+                }
+                finally
+                {
+                    Keyboard.Hold(Keys.None);
+                }
                 rig.Sync();
                 Assert.Equal(4, rig.H.CM.GetMainColorIndex());
                 Assert.Equal(5, rig.H.CM.GetSubColorIndex());
                 ColorPalette palette = (ColorPalette)Get(rig.Tools, "cpColors");
                 Assert.Equal(new[] { 4, 5 }, new int[] { palette.Main.ColorIndex, palette.Sub.ColorIndex });
                 Assert.Equal(new[] { 4, 5 }, new int[] { rig.Pixel(10, 20), rig.Pixel(70, 20) });
+
+                // The view saw Ctrl go down and shows the picker; its key-up went to a dialog, so a
+                // plain click paints.
+                Raise(rig.View.ViewArea, "OnKeyDown", new KeyEventArgs(Keys.ControlKey | Keys.Control));
+                rig.Mouse("Move", MouseButtons.None, 10, 20);
+                Assert.Same(rig.Form.OC.Picker, rig.View.ViewArea.Cursor);
+                rig.Mouse("Down", MouseButtons.Left, 70, 20);
+                rig.Mouse("Up", MouseButtons.Left, 70, 20);
+                rig.Sync();
+                Assert.Equal(new[] { 4, 4 }, new int[] { rig.H.CM.GetMainColorIndex(), rig.Pixel(70, 20) });
             }
         }
 
@@ -225,6 +241,12 @@ namespace RenveBex.Tests
                 rig.Click("内側へ");
                 Assert.Equal(new[] { 0, 5 }, new int[] { rig.Pixel(255, 0), rig.Pixel(255, 23) });
                 rig.Click("外側へ");
+                Assert.Equal(5, rig.Pixel(255, 0));
+
+                // With every tab closed the buttons do nothing.
+                ((TabControl)Get(rig.Form, "_image_tab")).TabPages.Clear();
+                rig.Click("左右反転");
+                rig.Click("前へ");
                 Assert.Equal(5, rig.Pixel(255, 0));
             }
         }

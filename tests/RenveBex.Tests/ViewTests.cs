@@ -498,9 +498,9 @@ namespace RenveBex.Tests
 
         private void Wheel(ImageView iv, Keys modifier)
         {
-            Do(() => Call(_form, "image_view_area_KeyDown", iv, new KeyEventArgs(modifier)));
-            Mouse(iv, "MouseWheel", MouseButtons.None, 100, 100, -120);
-            Do(() => Call(_form, "image_view_area_KeyUp", iv, new KeyEventArgs(Keys.None)));
+            Keyboard.Hold(modifier);
+            try { Mouse(iv, "MouseWheel", MouseButtons.None, 100, 100, -120); }
+            finally { Keyboard.Hold(Keys.None); }
         }
 
         /// <summary>The left edge of a control of the form, in the form's client coordinates.</summary>
