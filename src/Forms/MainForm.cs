@@ -2223,6 +2223,9 @@ namespace RenveBex.Forms {
                 // the tab control.
                 this._update_view = true;
             }
+
+            // The shown view takes the focus, so menu shortcut keys and the wheel reach the window.
+            ((ImageView)this._image_tab.SelectedTab.Control).ViewArea.Focus();
         }
         #endregion
 

@@ -295,6 +295,20 @@ namespace RenveBex.Tests
         }
 
         [Fact]
+        public void TheShownViewHasTheFocusAfterStartAndNew()
+        {
+            // Under Mono, keys and the wheel go only to the control that has the focus.
+            Start();
+            TabControl tabs = Field<TabControl>(_form, "_image_tab");
+            ImageView first = UI(() => (ImageView)tabs.SelectedTab.Control);
+            Assert.True(UI(() => first.ViewArea.Focused));
+            Do(Field<ToolStripMenuItem>(_form, "_menu_file_new").PerformClick);
+            Wait(() => tabs.SelectedTab != null && tabs.SelectedTab.Control != first
+                && ((ImageView)tabs.SelectedTab.Control).ViewArea.Focused);
+            Close();
+        }
+
+        [Fact]
         public void ShortcutKeysZoomFitAndTurnTranslucentOnAndOff()
         {
             Start();
