@@ -138,7 +138,7 @@ namespace RenveBex.Forms
         /// <param name="move">移動する画像の距離(before -, next +)を設定します。</param>
         private void ChangeImage(int move)
         {
-            // With no images nothing changes and _index stays 0.
+            // With no images the label shows 0/0 and _index stays 0.
             if (Images.Length > 0)
             {
                 _index += move;
@@ -162,10 +162,6 @@ namespace RenveBex.Forms
 
                 // 画像切り替え
                 pbImage.Image = Images[_index];
-            }
-
-            if (Images.Length > 0)
-            {
                 lblNumber.Text = string.Format("{0}/{1}", _index + 1, Images.Length);
             }
             else
