@@ -264,11 +264,9 @@ namespace RenveBex.Operation
         public virtual void KeyDown(UserControls.ImageView sender, KeyEventArgs e)
         {
             // 押下状態の取得
-            ShiftKey = (e.Modifiers & Keys.Shift) == Keys.Shift;
             // Modifier flags are refreshed on every key event because MouseWheel reads them.
             // OperationManager sets them again from the keyboard at a mouse press or wheel.
-            CtrlKey = (e.Modifiers & Keys.Control) == Keys.Control;
-            AltKey = (e.Modifiers & Keys.Alt) == Keys.Alt;
+            SetModifierKeys(e.Modifiers);
 
             // キー操作別に処理の振り分け
             switch (e.Modifiers)
@@ -294,9 +292,18 @@ namespace RenveBex.Operation
         public virtual void KeyUp(UserControls.ImageView sender, KeyEventArgs e)
         {
             // 押下状態の取得
-            ShiftKey = (e.Modifiers & Keys.Shift) == Keys.Shift;
-            CtrlKey = (e.Modifiers & Keys.Control) == Keys.Control;
-            AltKey = (e.Modifiers & Keys.Alt) == Keys.Alt;
+            SetModifierKeys(e.Modifiers);
+        }
+
+        /// <summary>
+        /// [Shift]・[Ctrl]・[Alt]キーの押下状態を設定します。
+        /// </summary>
+        /// <param name="modifiers">押下されている修飾キーを指定します。</param>
+        public void SetModifierKeys(Keys modifiers)
+        {
+            ShiftKey = (modifiers & Keys.Shift) == Keys.Shift;
+            CtrlKey = (modifiers & Keys.Control) == Keys.Control;
+            AltKey = (modifiers & Keys.Alt) == Keys.Alt;
         }
 
         /// <summary>

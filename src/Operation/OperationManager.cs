@@ -130,7 +130,9 @@ namespace RenveBex.Operation
             {
                 int curr = CommandStack.Count - 1;
                 Operation op = CommandStack[curr];
-                SetModifierKeys(op);
+                // The keyboard's state, since the view misses the key events that arrive while it
+                // lacks focus.
+                op.SetModifierKeys(Control.ModifierKeys);
                 op.MouseDown(sender, e);
                 // The index was taken before the call, so this removes the entry that handled the
                 // event.
@@ -177,22 +179,10 @@ namespace RenveBex.Operation
             {
                 int curr = CommandStack.Count - 1;
                 Operation op = CommandStack[curr];
-                SetModifierKeys(op);
+                op.SetModifierKeys(Control.ModifierKeys);
                 op.MouseWheel(sender, e);
                 if (!op.IsContinue) CommandStack.RemoveAt(curr);
             }
-        }
-
-        /// <summary>
-        /// Gives the operation the keyboard's modifier state at a mouse press or wheel, since the
-        /// view misses the key events that arrive while it lacks focus.
-        /// </summary>
-        private static void SetModifierKeys(Operation op)
-        {
-            Keys modifiers = Control.ModifierKeys;
-            op.ShiftKey = (modifiers & Keys.Shift) == Keys.Shift;
-            op.CtrlKey = (modifiers & Keys.Control) == Keys.Control;
-            op.AltKey = (modifiers & Keys.Alt) == Keys.Alt;
         }
 
         public void KeyDown(ImageView sender, KeyEventArgs e)
