@@ -63,11 +63,13 @@ namespace RenveBex {
 		/// 進捗状況をリセットします。
 		/// </summary>
 		public void InitializeProgress() {
-			_progress_value = 0;
+			lock( _queue ) {
+				_progress_value = 0;
 
-			// The maximum restarts at the number of messages still queued, so the bar runs from 0
-			// to what is pending. Later Post calls raise it further.
-			_progress_count = Count;
+				// The maximum restarts at the number of messages still queued, so the bar runs
+				// from 0 to what is pending. Later Post calls raise it further.
+				_progress_count = Count;
+			}
 		}
 
 		/// <summary>

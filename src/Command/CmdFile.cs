@@ -289,7 +289,10 @@ namespace RenveBex.Command {
 					DuplicateFile df = new DuplicateFile(GetDuplicateCountArray());
 					// The repeat counts go to a side file with the same name and a .dup extension,
 					// written only after the CSV save succeeds.
-					df.SaveToTxt(Path.ChangeExtension(filename, DUP_FILE_EXT), enc);
+					ret_code = df.SaveToTxt(Path.ChangeExtension(filename, DUP_FILE_EXT), enc);
+					if (!ret_code) {
+						Descriptions.Add(df.Description);
+					}
 				}
 				else {
 					Descriptions.Add(px.Description);

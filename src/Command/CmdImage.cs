@@ -300,13 +300,20 @@ namespace RenveBex.Command
 
         /// <summary>
         /// Runs on a pool thread. IsCompleted is set only after BitmapImage is assigned, so the
-        /// poller never reads a completed entry without its image.
+        /// poller never reads a completed entry without its image. An image that cannot be made
+        /// stays null and still counts as completed, so the poller does not wait for it forever.
         /// </summary>
         private void CreateBitmapImageCallBack(object param)
         {
             TPCreateBitmapImage tp = (TPCreateBitmapImage)param;
 
-            tp.BitmapImage = CreateBitmapImage(tp.ImageID, tp.Width, tp.Height, tp.Margin);
+            try
+            {
+                tp.BitmapImage = CreateBitmapImage(tp.ImageID, tp.Width, tp.Height, tp.Margin);
+            }
+            catch (Exception)
+            {
+            }
             tp.IsCompleted = true;
         }
 

@@ -159,15 +159,16 @@ namespace RenveBex.Command
 
             int table_scale_index = _scale_table.Count;
 
-            // Finds the table interval holding the current scale. When the scale lies strictly
-            // between two entries and level is negative, counting starts from the upper entry, so
-            // one step down lands just below the current scale rather than two entries below. If
-            // no interval matches, counting starts from Count and the result is clamped into the
-            // table.
-            for (int index = 0; index < _scale_table.Count - 1; index++)
+            // Finds the table interval holding the current scale; the last entry's interval has no
+            // upper end, so at the top of the table one step down lands on the entry below it.
+            // When the scale lies strictly above an entry and level is negative, counting starts
+            // from the next entry up, so one step down lands just below the current scale rather
+            // than two entries below. If no interval matches, counting starts from Count and the
+            // result is clamped into the table.
+            for (int index = 0; index < _scale_table.Count; index++)
             {
                 if (_scale_table[index] <= current_scale
-                    && current_scale < _scale_table[index + 1])
+                    && (index + 1 == _scale_table.Count || current_scale < _scale_table[index + 1]))
                 {
                     if (level < 0 && _scale_table[index] < current_scale)
                     {

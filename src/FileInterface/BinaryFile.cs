@@ -67,21 +67,23 @@ internal class BinaryFile : FIFile
         bool result = false;
         try
         {
-            StreamWriter sw = new StreamWriter(filename, false, enc);
-            for (int i = 0; i < Binary.Length; i++)
+            using (StreamWriter sw = new StreamWriter(filename, false, enc))
             {
-                if (i > 0) { sw.Write(dlmt); }
-                sw.Write(prefix + Binary[i].ToString("X2") + suffix);
-                // A line break follows every line_size values, and the delimiter still comes first
-                // on the next line. With line_size 4 and delimiter ',', the output is
-                // "00,01,02,03" and then ",04". A line_size of zero throws, so the method returns
-                // false.
-                if ((i + 1) % line_size == 0)
+                for (int i = 0; i < Binary.Length; i++)
                 {
-                    sw.Write(Environment.NewLine);
+                    if (i > 0) { sw.Write(dlmt); }
+                    sw.Write(prefix + Binary[i].ToString("X2") + suffix);
+                    // A line break follows every line_size values, and the delimiter still comes
+                    // first on the next line. With line_size 4 and delimiter ',', the output is
+                    // "00,01,02,03" and then ",04". A line_size of zero throws, so the method
+                    // returns false.
+                    if ((i + 1) % line_size == 0)
+                    {
+                        sw.Write(Environment.NewLine);
+                    }
                 }
+                sw.Close();
             }
-            sw.Close();
             result = true;
         }
         catch (Exception er)

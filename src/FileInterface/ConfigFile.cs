@@ -225,6 +225,7 @@ namespace RenveBex.FileInterface {
 			}
 			catch (Exception ex) {
 				Description = ex.Message;
+				ret_code = false;
 			}
 			return ret_code;
 		}

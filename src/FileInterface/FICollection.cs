@@ -46,8 +46,10 @@ namespace RenveBex.FileInterface
 
 		public void Remove(T item)
 		{
-			_size -= item.Size;
-			_items.Remove(item);
+			if (_items.Remove(item))
+			{
+				_size -= item.Size;
+			}
 		}
 
 		public void RemoveAt(int index)

@@ -143,6 +143,10 @@ namespace RenveBex.Tests
                 // Before any New there is no image in the sequence.
                 h.Post(new RMAnimationData(h.Notices, 120, 120, 4));
                 data = h.WaitFor<NMAnimationData>();
+                // A frame that cannot be drawn, here at size 0, comes back empty.
+                h.New();
+                h.Post(new RMAnimationData(h.Notices, 0, 0, 4));
+                Assert.Equal(new Image[] { null }, h.WaitFor<NMAnimationData>().Images);
             }
             Assert.Empty(data.Images);
             using (MainForm form = new MainForm())

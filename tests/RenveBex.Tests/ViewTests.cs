@@ -73,8 +73,9 @@ namespace RenveBex.Tests
                 Assert.Equal(x0, x1, 0);
                 Assert.Equal(y0, y1, 0);
                 Assert.Equal(1.0, View(h, id, new RMViewZoom(h.Notices, id, W, H, -2)).ScaleFactor, 4);
-                // The table ends at 0.01 and 2.0.
+                // The table ends at 0.01 and 2.0; from its top one step out is 1.8.
                 Assert.Equal(2.0, View(h, id, new RMViewZoom(h.Notices, id, W, H, 100)).ScaleFactor, 4);
+                Assert.Equal(1.8, View(h, id, new RMViewZoom(h.Notices, id, W, H, -1)).ScaleFactor, 4);
                 Assert.Equal(0.01, View(h, id, new RMViewZoom(h.Notices, id, W, H, -100)).ScaleFactor, 4);
             }
         }
@@ -349,14 +350,13 @@ namespace RenveBex.Tests
                 return Math.Abs(x - x0) < 1e-6 && Math.Abs(y - y0) < 1e-6;
             });
 
-            // Wheel back zooms in: one step of the table with Shift, four with Ctrl. At 2.0, the
-            // top of the table, steps are counted from one past it, so ten steps down is 0.5;
-            // then 0.6, and 0.7, 0.8, 1.0, 1.2.
+            // Wheel back zooms in: one step of the table with Shift, four with Ctrl. Nine steps
+            // down from 2.0, the top of the table, is 0.5; then 0.6, and 0.7, 0.8, 1.0, 1.2.
             Do(() =>
             {
                 int width = iv.ViewArea.ClientSize.Width, height = iv.ViewArea.ClientSize.Height;
                 _form.OM.ViewZoom(iv.ImageID, width, height, 100);
-                _form.OM.ViewZoom(iv.ImageID, width, height, -10);
+                _form.OM.ViewZoom(iv.ImageID, width, height, -9);
                 _form.OM.ViewRedraw(iv.ImageID, width, height);
             });
             Expect("50.0%", "_status_scale");
