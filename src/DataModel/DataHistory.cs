@@ -111,8 +111,10 @@ namespace RenveBex.DataModel
         /// <param name="item"></param>
         public void AddFigure(DrawFigure item)
         {
-            // Unlike the other add methods this one does not take the lock.
-            _temp_figures.Add(item);
+            lock (_lock)
+            {
+                _temp_figures.Add(item);
+            }
         }
         /// <summary>
         /// 描画図形情報を保留リストに登録するメソッド

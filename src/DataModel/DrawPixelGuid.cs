@@ -183,7 +183,7 @@ namespace RenveBex.DataModel
 				// 基準半径設定
 				// ビットマップ基準位置のY軸位置に円周方向オフセットを追加し、
 				// ピクセル位置を図形外接矩形頂点に調整する
-				_base_radius.Set(Height * BeginColumn + Pov.Offset - Pov.ColumnPitch / 2.0);
+				_base_radius.Set(Pov.ColumnPitch * BeginColumn + Pov.Offset - Pov.ColumnPitch / 2.0);
 
 				// 図形外接矩形頂点計算
 				double x = BaseRadius;
@@ -234,8 +234,8 @@ namespace RenveBex.DataModel
 				_base_angle.Set(270.0);
 
 				// 図形外接矩形頂点計算
-				double x = Width * BeginRow;
-				double y = Height * BeginColumn;
+				double x = Pov.RowPitch * BeginRow;
+				double y = Pov.ColumnPitch * BeginColumn;
 				BasePoint.Set(x, y);
 
 				_base_radius.Set(Geometry.Distance(0, 0, x, y));

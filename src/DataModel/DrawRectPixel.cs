@@ -35,10 +35,10 @@ namespace RenveBex.DataModel
             double bpx = Width * Row;
             double bpy = Height * Column;
             BasePoint.Set(bpx, bpy);
-            // The centre is offset by half the pitches with the axes swapped from the sizes above;
-            // with pitches 10 and 20 and a base point of (0, 0), the centre is (10, 5).
-            double cpx = bpx + EnvPov.ColumnPitch / 2d;
-            double cpy = bpy + EnvPov.RowPitch / 2d;
+            // The centre is offset by half the pitches on the same axes as the sizes above; with
+            // pitches 10 and 20 and a base point of (0, 0), the centre is (5, 10).
+            double cpx = bpx + EnvPov.RowPitch / 2d;
+            double cpy = bpy + EnvPov.ColumnPitch / 2d;
             CenterPoint.Set(cpx, cpy);
             // The base radius is the distance from the origin to the pixel's corner; for a corner
             // at (30, 40) it is 50.

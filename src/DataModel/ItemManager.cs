@@ -102,14 +102,15 @@ namespace RenveBex.DataModel {
 		// o collection : 追加する項目のコレクション
 		public void AddRange(IEnumerable<T> collection) {
 			lock (_lock) {
-				// Ids are assigned in enumeration order before the items are added; a lazily built
-				// collection would be enumerated twice.
-				foreach (T item in collection) {
+				// Ids are assigned in enumeration order before the items are added; the collection
+				// is enumerated once, into a list, so a lazily built one keeps its ids.
+				List<T> items = new List<T>(collection);
+				foreach (T item in items) {
 					// IDキーを作る
 					item.ID = Generator.NewKey();
 				}
 				// 指定された項目の追加
-				Items.AddRange(collection);
+				Items.AddRange(items);
 				IsUpdated = true;
 			}
 		}

@@ -127,10 +127,13 @@ namespace RenveBex.DataModel {
 		/// </summary>
 		public void Remove( T item ) {
 			lock( _lock ) {
-				// An item that is not held is ignored, because both Remove calls just return
-				// false.
-				Items.Remove( item );
-				Hash.Remove( item.ID );
+				// An item that is not held is ignored. Like Contains, this matches by ID, so an
+				// older copy of a held item removes the held one.
+				T held;
+				if( Hash.TryGetValue( item.ID, out held ) ) {
+					Items.Remove( held );
+					Hash.Remove( item.ID );
+				}
 			}
 		}
 

@@ -78,6 +78,7 @@ namespace RenveBex.DrawSystem
             // _layers is created only by Initialize, so disposing before Initialize throws on the
             // null field.
             _layers.Dispose();
+            _sketch_layer.Dispose();
 
             if (_image_buffer != null)
             {
@@ -104,6 +105,7 @@ namespace RenveBex.DrawSystem
             _edit_index = 0;
             _disp_index = 1;
 
+            _sketch_layer = new ImageLayer(width, height, PixelFormat.Format32bppArgb);
             _pixel_layer = new ImageLayer(width, height, PixelFormat.Format32bppArgb);
             _grid_layer = new ImageLayer(width, height, PixelFormat.Format32bppArgb);
 
@@ -122,9 +124,9 @@ namespace RenveBex.DrawSystem
             // The lock is taken on the bitmap object at _disp_index when this call starts. If
             // MakeImage swaps the indices meanwhile, this call keeps drawing from the bitmap it
             // already locked.
-            lock (_image_buffer[_disp_index])
+            var bitmap = _image_buffer[_disp_index];
+            lock (bitmap)
             {
-                var bitmap = _image_buffer[_disp_index];
                 var rect = new Rectangle(0, 0, bitmap.Width, bitmap.Height);
 
                 // An opacity of 1.0 or more takes the plain DrawImage path. Below that, the
@@ -139,10 +141,12 @@ namespace RenveBex.DrawSystem
                     color_matrix.Matrix33 = (float)opacity;
                     color_matrix.Matrix44 = 1;
 
-                    var image_attributes = new ImageAttributes();
-                    image_attributes.SetColorMatrix(color_matrix);
+                    using (var image_attributes = new ImageAttributes())
+                    {
+                        image_attributes.SetColorMatrix(color_matrix);
 
-                    g.DrawImage(bitmap, rect, 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel, image_attributes);
+                        g.DrawImage(bitmap, rect, 0, 0, bitmap.Width, bitmap.Height, GraphicsUnit.Pixel, image_attributes);
+                    }
                 }
                 else
                 {
@@ -450,16 +454,16 @@ namespace RenveBex.DrawSystem
                 // combined in MakeImage.
                 DrawSketch();
 
-                // Each layer is cleared only when it is visible. A hidden layer keeps its last
-                // contents, so the caller decides whether it appears.
+                // Each layer is cleared and drawn again only when it is visible; a hidden layer is
+                // left clear, so MakeImage combines nothing from it.
+                ClearImage(g_pixel, Color.Transparent);
                 if (ImageData.Parent.EnvDesigner.PixelVisible)
                 {
-                    ClearImage(g_pixel, Color.Transparent);
                     DrawAllPixelFigures(g_pixel, Color.Transparent);
                 }
+                ClearImage(g_grid, Color.Transparent);
                 if (ImageData.Parent.EnvDesigner.GridVisible)
                 {
-                    ClearImage(g_grid, Color.Transparent);
                     DrawGridFigure(g_grid);
                 }
             }
@@ -1309,9 +1313,9 @@ namespace RenveBex.DrawSystem
             }
 
             // Besides its two ends, an arc can reach its outermost X or Y only at the axis
-            // directions 0, 90, 180 and 270 degrees. Each of these that lies inside the arc widens
-            // the box.
-            for (int i = 0; i < 4; i++)
+            // directions, every 90 degrees. The range lies between -360 and 720 degrees, so the
+            // axes from -360 up to 630 are tested, and each that lies inside the arc widens the box.
+            for (int i = -4; i < 8; i++)
             {
                 var a = i * Math.PI / 2;
 

@@ -54,16 +54,18 @@ namespace RenveBex.DrawSystem
                         color_matrix.Matrix33 = (float)layer.Opacity;
                         color_matrix.Matrix44 = 1;
 
-                        ImageAttributes image_attributes = new ImageAttributes();
-                        image_attributes.SetColorMatrix(color_matrix);
+                        using (ImageAttributes image_attributes = new ImageAttributes())
+                        {
+                            image_attributes.SetColorMatrix(color_matrix);
 
-                        g.DrawImage(
-                            layer.ImageBitmap,              // 送信元イメージ
-                            new Rectangle(x, y, width, height), // ストレッチ後サイズ
-                            x, y,                           // 送信元の左座標，上座標
-                            width, height,                  // 送信元の横，高さ
-                            GraphicsUnit.Pixel,
-                            image_attributes);
+                            g.DrawImage(
+                                layer.ImageBitmap,              // 送信元イメージ
+                                new Rectangle(x, y, width, height), // ストレッチ後サイズ
+                                x, y,                           // 送信元の左座標，上座標
+                                width, height,                  // 送信元の横，高さ
+                                GraphicsUnit.Pixel,
+                                image_attributes);
+                        }
                     }
                     else
                     {
@@ -86,9 +88,9 @@ namespace RenveBex.DrawSystem
         {
             Rectangle rect = new Rectangle(x, y, width, height);
             BitmapData output_data = output_image.LockBits(rect, ImageLockMode.ReadWrite, PixelFormat.Format32bppArgb);
-            // Bytes per pixel: 32 bits / 8 = 4 for the ARGB format.
-            int output_bpp = Image.GetPixelFormatSize(output_image.PixelFormat) / 8;
-            int output_offset = x * output_bpp;
+            // Bytes per pixel of the locked data: 32 bits / 8 = 4 for the ARGB format, whatever
+            // the bitmap's own format.
+            int output_bpp = Image.GetPixelFormatSize(output_data.PixelFormat) / 8;
             // Padding is the bytes left at the end of each locked row beyond width pixels. With a
             // Stride of 400 and a width of 90, it is 400 - 360 = 40.
             int output_padding = output_data.Stride - width * output_bpp;
@@ -100,12 +102,12 @@ namespace RenveBex.DrawSystem
                     layer.Lock(rect);
 
                     int layer_bpp = Image.GetPixelFormatSize(layer.ImageBitmap.PixelFormat) / 8;
-                    int layer_offset = x * layer_bpp;
                     int layer_padding = layer.ImageData.Stride - width * layer_bpp;
 
+                    // Both locked areas start at the rectangle's top-left pixel.
                     byte* p, q;
-                    p = (byte*)(void*)output_data.Scan0 + output_offset;
-                    q = (byte*)(void*)layer.ImageData.Scan0 + layer_offset;
+                    p = (byte*)(void*)output_data.Scan0;
+                    q = (byte*)(void*)layer.ImageData.Scan0;
 
                     for (int yy = 0; yy < height; ++yy)
                     {
@@ -148,8 +150,8 @@ namespace RenveBex.DrawSystem
                             q += layer_bpp;
                         }
 
-                        p += output_padding + output_offset;
-                        q += layer_padding + layer_offset;
+                        p += output_padding;
+                        q += layer_padding;
                     }
 
                     // Each layer is unlocked right after its pass so only one layer bitmap is

@@ -99,7 +99,8 @@ namespace RenveBex.Tests
         [Fact]
         public void OpenTakesTheRowAndColumnCountsOfTheDocument()
         {
-            // A document made for a smaller display: 128 rows of 16 LEDs.
+            // A document made for a smaller display: 128 rows of 16 LEDs, with rows 4 mm apart
+            // and columns 10 mm apart.
             string apd = PathOf("small.apd");
             DataFile file = new DataFile();
             file.Header = new FIBlock(DataFile.BLK_APD);
@@ -114,6 +115,8 @@ namespace RenveBex.Tests
             file.POV = new FIBlock(DataFile.BLK_POV);
             file.POV.Items.Add(new FIItem(DataFile.ITM_ROWCNT, 128));
             file.POV.Items.Add(new FIItem(DataFile.ITM_COLCNT, 16));
+            file.POV.Items.Add(new FIItem(DataFile.ITM_ROWPIT, 4.0));
+            file.POV.Items.Add(new FIItem(DataFile.ITM_COLPIT, 10.0));
             Assert.True(file.Save(apd));
 
             using (Harness h = new Harness())
@@ -122,12 +125,16 @@ namespace RenveBex.Tests
                 h.Post(new RMFileLoad(h.Notices, apd, Harness.Width, Harness.Height, 96F, 96F));
                 uint id = h.WaitFor<NMImageAdd>().ImageInfo.Single().ImageID;
                 Assert.Equal(new[] { 128, 16 }, new[] { h.CM.GetRowCount(), h.CM.GetColumnCount() });
-                // The pixel drawn at row 100, column 10 is found there again.
-                double x, y;
-                Assert.True(h.CM.GetPixelCenterCoordinate(id, 100, 10, out x, out y));
-                int row, column;
-                Assert.True(h.CM.GetRowColumn(id, x, y, out row, out column));
-                Assert.Equal(new[] { 100, 10 }, new[] { row, column });
+                // The pixel drawn at row 100, column 10 is found there again, in either layout.
+                foreach (LayoutCode layout in new[] { LayoutCode.Circle, LayoutCode.Rectangle })
+                {
+                    h.Run(new RMViewLayout(h.Notices, id, Harness.Width, Harness.Height, layout), id);
+                    double x, y;
+                    Assert.True(h.CM.GetPixelCenterCoordinate(id, 100, 10, out x, out y));
+                    int row, column;
+                    Assert.True(h.CM.GetRowColumn(id, x, y, out row, out column));
+                    Assert.Equal(new[] { 100, 10 }, new[] { row, column });
+                }
             }
         }
 

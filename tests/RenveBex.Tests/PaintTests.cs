@@ -98,6 +98,17 @@ namespace RenveBex.Tests
                 rig.Sync();
                 Assert.Equal(0, rig.Guide(140, 20));
             }
+            // A guide over rows 10 to 12 and columns 5 to 7 has a corner at pixel (10, 5) in
+            // either layout.
+            foreach (LayoutCode layout in new[] { LayoutCode.Circle, LayoutCode.Rectangle })
+            {
+                using (Rig rig = new Rig(layout))
+                {
+                    rig.H.Post(new RMPixelGuidShow(rig.H.Notices, rig.ID, 10, 5, 12, 7));
+                    rig.Sync();
+                    Assert.True(rig.Guide(10, 5) > 0);
+                }
+            }
         }
 
         [Fact]
