@@ -107,11 +107,9 @@ namespace RenveBex.DataModel
                 _colors.Capacity = source.Count;
 
                 // ピクセルパレットのデータをコピーする。
-                for (byte index = 0; index < source.Count; index++)
+                for (int index = 0; index < source.Count; index++)
                 {
-                    // The loop counter is a byte, so it works only for palettes of up to 255
-                    // colours.
-                    _colors.Add(source[index]);
+                    _colors.Add(source[(byte)index]);
                 }
             }
 

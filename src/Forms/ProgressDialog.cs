@@ -102,6 +102,8 @@ namespace RenveBex.Forms
         private void ProgressDialog_FormClosed(object sender, FormClosedEventArgs e)
         {
             this.Cursor = Cursors.Default;
+            _update_timer.Stop();
+            _update_timer.Dispose();
         }
 
         private void update_timer_Tick(object sender, EventArgs e)

@@ -16,8 +16,8 @@ namespace RenveBex.Operation
 		/// <summary>
 		/// The last hovered cell. It starts at 0,0, so a first hover on cell 0,0 posts no guide.
 		/// </summary>
-		private int	_select_row;
-		private int	_select_column;
+		private int	_select_row = -1;
+		private int	_select_column = -1;
 
 		#endregion
 

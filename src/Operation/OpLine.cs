@@ -23,8 +23,8 @@ namespace RenveBex.Operation {
         /// Last cell the pixel guide was posted for. It is set to -1 after leaving the grid, so
         /// entering any cell again always posts a guide.
         /// </summary>
-        private int _select_row;
-        private int _select_column;
+        private int _select_row = -1;
+        private int _select_column = -1;
         private bool IsDrawing { get; set; } = false;
 
 

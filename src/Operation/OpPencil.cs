@@ -22,8 +22,8 @@ namespace RenveBex.Operation
         /// move the view.
         /// </summary>
         private bool IsDrawing { get; set; }
-        private int _select_row = 0;
-        private int _select_column = 0;
+        private int _select_row = -1;
+        private int _select_column = -1;
 
         // コンストラクタ
 

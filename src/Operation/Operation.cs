@@ -271,13 +271,26 @@ namespace RenveBex.Operation
             // キー操作別に処理の振り分け
             switch (e.Modifiers)
             {
-                // Only Escape with no modifier is dispatched; with any modifier held, Escape does
-                // nothing here.
+                // Escape is dispatched only with no modifier, and Plus or Minus only with Ctrl
+                // alone; any other combination does nothing here.
                 case Keys.None:
                     switch (e.KeyCode)
                     {
                         case Keys.Escape:
                             KeyDown_Escape(sender);
+                            break;
+                    }
+                    break;
+                case Keys.Control:
+                    switch (e.KeyCode)
+                    {
+                        case Keys.Add:
+                        case Keys.Oemplus:
+                            KeyDown_ControlAndPlus(sender);
+                            break;
+                        case Keys.Subtract:
+                        case Keys.OemMinus:
+                            KeyDown_ControlAndMinus(sender);
                             break;
                     }
                     break;

@@ -258,7 +258,7 @@ namespace RenveBex.UserControls
 
             pnlChips.Controls.Clear();
 
-            for (byte i = 0; i < nLength; i++)
+            for (int i = 0; i < nLength; i++)
             {
                 int nFormIndexX = i / nFormCountX;
                 int nFormIndexY = i % nFormCountX;
@@ -269,7 +269,7 @@ namespace RenveBex.UserControls
                 uc.Cursor = PickerCursor;
                 uc.Width = nChipW;
                 uc.Height = nChipH;
-                uc.ColorIndex = i;
+                uc.ColorIndex = (byte)i;
                 uc.MouseDown += new MouseEventHandler(ColorChip_MouseDown);
 
                 pnlChips.Controls.Add(uc);
@@ -308,7 +308,7 @@ namespace RenveBex.UserControls
         {
             //	ボーダー描画
             ControlPaint.DrawBorder3D(
-                Graphics.FromHwnd(pnlWork.Handle), 0, 0, pnlWork.Width, pnlWork.Height, Border3DStyle.SunkenOuter
+                e.Graphics, 0, 0, pnlWork.Width, pnlWork.Height, Border3DStyle.SunkenOuter
             );
         }
 

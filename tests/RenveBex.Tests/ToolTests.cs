@@ -180,6 +180,7 @@ namespace RenveBex.Tests
             Assert.IsType<ProgressDialog>(opened[0]);
             Assert.Equal(Resource.STATUS_PREPARING, ((ProgressDialog)opened[0]).Info);
             Assert.True(opened[0].IsDisposed);
+            Assert.False(Get<System.Windows.Forms.Timer>(opened[0], "_update_timer").Enabled);
             Assert.IsType<AnimationViewerDialog>(opened[1]);
         }
 

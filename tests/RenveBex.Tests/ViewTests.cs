@@ -319,6 +319,9 @@ namespace RenveBex.Tests
             Wait(() => Status("_status_scale") != fitted);
             Key(Keys.Control | Keys.NumPad0);
             Expect(fitted, "_status_scale");
+            // On the view, Ctrl with the main keyboard's minus zooms out as well.
+            Do(() => Call(_form, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.OemMinus)));
+            Wait(() => Status("_status_scale") != fitted);
 
             ToolStripMenuItem translucent = Field<ToolStripMenuItem>(_form, "_menu_view_translucent");
             Key(Keys.Control | Keys.Decimal);
