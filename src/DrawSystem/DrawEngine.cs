@@ -454,7 +454,7 @@ namespace RenveBex.DrawSystem
                 // combined in MakeImage.
                 DrawSketch();
 
-                // Each layer is cleared and drawn again only when it is visible; a hidden layer is
+                // Each layer is cleared, and drawn again only when it is visible; a hidden layer is
                 // left clear, so MakeImage combines nothing from it.
                 ClearImage(g_pixel, Color.Transparent);
                 if (ImageData.Parent.EnvDesigner.PixelVisible)

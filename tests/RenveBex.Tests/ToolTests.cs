@@ -185,6 +185,29 @@ namespace RenveBex.Tests
         }
 
         [Fact]
+        public void AFailedExportIsReportedAsAFailure()
+        {
+            List<string> texts = new List<string>();
+            using (Harness h = new Harness())
+            using (MainForm form = new MainForm())
+            {
+                h.New();
+                MessageManager<NoticeMessage> queue = new MessageManager<NoticeMessage>();
+                SetProperty(form, "CM", h.CM);
+                SetProperty(form, "NoticeQueue", queue);
+                h.Post(new RMFileExportBin(queue, Path.Combine(Path.GetTempPath(), "no-such-folder-" + Guid.NewGuid().ToString("N"), "x.bin")));
+                WhileModal(() => Pump(() => {
+                    form.MessageProc();
+                    return texts.Count > 0;
+                }), dialog => {
+                    texts.Add(Get<string>(dialog, "msgbox_text"));
+                    dialog.Close();
+                });
+            }
+            Assert.StartsWith("エクスポートに失敗しました.", Assert.Single(texts));
+        }
+
+        [Fact]
         public void DataWriterStartsFromTheWriterFolderOrSaysItIsNotFound()
         {
             string folder = TempFolder();
