@@ -160,23 +160,12 @@ namespace RenveBex.Tests
         public void ProgressDialogShowsWhileTheViewerDataIsMadeAndClosesBeforeTheViewer()
         {
             List<Form> opened = new List<Form>();
-            using (Harness h = new Harness())
-            using (MainForm form = new MainForm())
-            {
-                h.New();
-                MessageManager<NoticeMessage> queue = new MessageManager<NoticeMessage>();
-                SetProperty(form, "CM", h.CM);
-                SetProperty(form, "NoticeQueue", queue);
-                h.Post(new RMAnimationData(queue, 120, 120, 4));
-                // MessageProc is what the form's timer runs.
-                WhileModal(() => Pump(() => {
-                    form.MessageProc();
-                    return opened.Count == 2 && opened[1].IsDisposed;
-                }), dialog => {
+            ThroughMainForm(queue => new RMAnimationData(queue, 120, 120, 4),
+                () => opened.Count == 2 && opened[1].IsDisposed,
+                dialog => {
                     opened.Add(dialog);
                     if (dialog is AnimationViewerDialog) dialog.Close();
                 });
-            }
             Assert.IsType<ProgressDialog>(opened[0]);
             Assert.Equal(Resource.STATUS_PREPARING, ((ProgressDialog)opened[0]).Info);
             Assert.True(opened[0].IsDisposed);
@@ -188,22 +177,12 @@ namespace RenveBex.Tests
         public void AFailedExportIsReportedAsAFailure()
         {
             List<string> texts = new List<string>();
-            using (Harness h = new Harness())
-            using (MainForm form = new MainForm())
-            {
-                h.New();
-                MessageManager<NoticeMessage> queue = new MessageManager<NoticeMessage>();
-                SetProperty(form, "CM", h.CM);
-                SetProperty(form, "NoticeQueue", queue);
-                h.Post(new RMFileExportBin(queue, Path.Combine(Path.GetTempPath(), "no-such-folder-" + Guid.NewGuid().ToString("N"), "x.bin")));
-                WhileModal(() => Pump(() => {
-                    form.MessageProc();
-                    return texts.Count > 0;
-                }), dialog => {
+            ThroughMainForm(queue => new RMFileExportBin(queue, Path.Combine(Path.GetTempPath(), "no-such-folder-" + Guid.NewGuid().ToString("N"), "x.bin")),
+                () => texts.Count > 0,
+                dialog => {
                     texts.Add(Get<string>(dialog, "msgbox_text"));
                     dialog.Close();
                 });
-            }
             Assert.StartsWith("エクスポートに失敗しました.", Assert.Single(texts));
         }
 
@@ -313,6 +292,28 @@ namespace RenveBex.Tests
                 timer.Dispose();
             }
             return seen;
+        }
+
+        /// <summary>
+        /// Joins a MainForm to a worker with one new image, as the program does, posts the request
+        /// made for the form's notice queue, and runs the form's MessageProc, which its timer runs,
+        /// until done; each modal form that opens is handed to on_modal.
+        /// </summary>
+        private static void ThroughMainForm(Func<MessageManager<NoticeMessage>, RequestMessage> request, Func<bool> done, Action<Form> on_modal)
+        {
+            using (Harness h = new Harness())
+            using (MainForm form = new MainForm())
+            {
+                h.New();
+                MessageManager<NoticeMessage> queue = new MessageManager<NoticeMessage>();
+                SetProperty(form, "CM", h.CM);
+                SetProperty(form, "NoticeQueue", queue);
+                h.Post(request(queue));
+                WhileModal(() => Pump(() => {
+                    form.MessageProc();
+                    return done();
+                }), on_modal);
+            }
         }
 
         /// <summary>Runs body and returns the texts of the message boxes it showed, closing them.</summary>
