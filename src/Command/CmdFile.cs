@@ -449,19 +449,19 @@ namespace RenveBex.Command {
 					stack.Clear();
 					// 水平1行分の処理
 					for (int index_chip = 0; index_chip < DM.DataSet.EnvPov.ControlChipCount; index_chip++) {
-						byte espe = binary[index_binary++];
-						byte oode = binary[index_binary++];
-						byte modom = binary[index_binary++];
+						byte center_code = binary[index_binary++];
+						byte right_code = binary[index_binary++];
+						byte left_code = binary[index_binary++];
 						// コードをピクセルに変換
 						for (byte bit = 128; bit > 0; bit >>= 1) {
 							byte pixel = 0;
-							if ((modom & bit) > 0) {
+							if ((left_code & bit) > 0) {
 								pixel |= PixelBrightness.Left;
 							}
-							if ((oode & bit) > 0) {
+							if ((right_code & bit) > 0) {
 								pixel |= PixelBrightness.Right;
 							}
-							if ((espe & bit) > 0) {
+							if ((center_code & bit) > 0) {
 								pixel |= PixelBrightness.Center;
 							}
 							stack.Push(pixel);
@@ -489,38 +489,38 @@ namespace RenveBex.Command {
 				for (int index_pixel = 0; index_pixel < ip.PaintPixels.Count; ) {
 					stack_binary.Clear();
 					for (int index_chip = 0; index_chip < DM.DataSet.EnvPov.ControlChipCount; index_chip++) {
-						byte espe = 0;
-						byte oode = 0;
-						byte modom = 0;
+						byte center_code = 0;
+						byte right_code = 0;
+						byte left_code = 0;
 						// Bit runs 1,2,4,...,128 and stops when the byte shift overflows to 0, so
 						// exactly eight pixels feed each chip.
 						for (byte bit = 1; bit > 0; bit <<= 1) {
 							switch (ip.PaintPixels[index_pixel++]) {
 							case PixelBrightness.Left:
-								modom |= bit;
+								left_code |= bit;
 								break;
 							case PixelBrightness.Center:
-								espe |= bit;
+								center_code |= bit;
 								break;
 							case PixelBrightness.Mix:
-								espe |= bit;
-								modom |= bit;
+								center_code |= bit;
+								left_code |= bit;
 								break;
 							case PixelBrightness.Right:
-								oode |= bit;
+								right_code |= bit;
 								break;
 							case PixelBrightness.RightMix:
-								oode |= bit;
-								modom |= bit;
+								right_code |= bit;
+								left_code |= bit;
 								break;
 							case PixelBrightness.RightCenterMix:
-								oode |= bit;
-								espe |= bit;
+								right_code |= bit;
+								center_code |= bit;
 								break;
 							case PixelBrightness.White:
-								oode |= bit;
-								espe |= bit;
-								modom |= bit;
+								right_code |= bit;
+								center_code |= bit;
+								left_code |= bit;
 								break;
 							// Any other pixel value, including blank, leaves all three bits clear.
 							default:
@@ -530,9 +530,9 @@ namespace RenveBex.Command {
 						// Pushed as left, right, center so that enumerating the stack gives
 						// center, right, left, the order BinaryToPixel reads, with the last chip
 						// first.
-						stack_binary.Push(modom);
-						stack_binary.Push(oode);
-						stack_binary.Push(espe);
+						stack_binary.Push(left_code);
+						stack_binary.Push(right_code);
+						stack_binary.Push(center_code);
 					}
 					list.AddRange(stack_binary);
 				}

@@ -142,9 +142,9 @@ namespace RenveBex.Tests
         public void ImportCsvAddsAFramePerImageWithTheDupCounts()
         {
             string csv = PathOf("run.csv");
-            // Frame 1: row 0 lights column 23 (first chip byte triple, bit 128 of "modom") on the
-            // left and column 0 (last triple, bit 1 of "espe") in the centre. Frame 2: row 5
-            // column 17 (first triple, bit 2 of "oode") on the right.
+            // Frame 1: row 0 lights column 23 (first chip byte triple, bit 128 of "left_code") on the
+            // left and column 0 (last triple, bit 1 of "center_code") in the centre. Frame 2: row 5
+            // column 17 (first triple, bit 2 of "right_code") on the right.
             string[] rows = new string[Rows * 2];
             for (int i = 0; i < rows.Length; i++) rows[i] = CsvRow(new byte[RowBytes]);
             rows[0] = CsvRow(new byte[] { 0, 0, 0x80, 0, 0, 0, 0x01, 0, 0 });
@@ -231,7 +231,7 @@ namespace RenveBex.Tests
             Assert.Equal(2 * Rows, lines.Length);
             Assert.Equal(binary, string.Join(",", lines).Split(',').Where(s => s.Length > 0)
                 .Select(s => Convert.ToByte(s.Substring(2), 16)).ToArray());
-            // Frame 1 row 10 column 8: the middle chip's "oode" and "modom" bit 1.
+            // Frame 1 row 10 column 8: the middle chip's "right_code" and "left_code" bit 1.
             Assert.Equal(new byte[] { 0, 1, 1 }, binary.Skip(10 * RowBytes + 3).Take(3).ToArray());
             Assert.Equal(new[] { "4", "1" }, File.ReadAllLines(PathOf("out.dup"), _shift_jis));
 
