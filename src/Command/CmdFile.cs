@@ -479,10 +479,10 @@ namespace RenveBex.Command {
 		// ピクセルからバイナリへの変換
 		private byte[] PixelToBinary() {
 			// Three code bytes per control chip form one row of binary output.
-			int int_header_bytes = DM.DataSet.EnvPov.ControlChipCount * 3;
-			List<byte> list = new List<byte>(int_header_bytes * DM.DataSet.EnvPov.RowCount * DM.DataSet.EnvAnimation.ImageSequence.Length);
+			int row_bytes = DM.DataSet.EnvPov.ControlChipCount * 3;
+			List<byte> list = new List<byte>(row_bytes * DM.DataSet.EnvPov.RowCount * DM.DataSet.EnvAnimation.ImageSequence.Length);
 			// バイナリ書き込み用
-			Stack<byte> stack_binary = new Stack<byte>(int_header_bytes);
+			Stack<byte> stack_binary = new Stack<byte>(row_bytes);
 			foreach (uint image_id in DM.DataSet.EnvAnimation.ImageSequence) {
 				ImagePackage ip = DM.DataSet.ImageDatas[image_id];
 				// ピクセルからコードに変換
