@@ -408,7 +408,7 @@ namespace RenveBex.Command {
 			try {
 				int image_size = DM.DataSet.EnvPov.ColumnCount * DM.DataSet.EnvPov.RowCount;
 				// Import stops at 56 frames in the animation even if more pixel data remains.
-				for (int index = 0; index < pixels.Length && DM.DataSet.EnvAnimation.ImageCount < 56; ) {
+				for (int index = 0; index < pixels.Length && DM.DataSet.EnvAnimation.ImageCount < SettingPov.IMAGE_ENTRY_MAX; ) {
 					uint new_image_id = DM.AddImageData();
 					ImagePackage ip = DM.DataSet.ImageDatas[new_image_id];
 					if (ip != null) {

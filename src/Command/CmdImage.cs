@@ -334,7 +334,7 @@ namespace RenveBex.Command
             try
             {
                 // At most 56 images; at the limit the result is empty, and Add rejects.
-                if (DM.DataSet.EnvAnimation.ImageCount < 56)
+                if (DM.DataSet.EnvAnimation.ImageCount < DataModel.SettingPov.IMAGE_ENTRY_MAX)
                 {
                     // IDの作成
                     uint image_id = DM.AddImageData();
