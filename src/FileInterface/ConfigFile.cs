@@ -85,44 +85,44 @@ namespace RenveBex.FileInterface {
 				using (FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.Write)) {
 					// カウント数を加算しながらのブロック情報格納
 					if (Header != null) {
-						byte[] a = Header.ToByteArray();
-						fs.Write(a, 0, a.Length);
-						size += a.Length;
+						byte[] header_data = Header.ToByteArray();
+						fs.Write(header_data, 0, header_data.Length);
+						size += header_data.Length;
 					}
 					if (General != null) {
-						byte[] gens = General.ToByteArray();
-						fs.Write(gens, 0, gens.Length);
-						size += gens.Length;
+						byte[] general_data = General.ToByteArray();
+						fs.Write(general_data, 0, general_data.Length);
+						size += general_data.Length;
 					}
 					if (MainForm != null) {
-						byte[] mfsa = MainForm.ToByteArray();
-						fs.Write(mfsa, 0, mfsa.Length);
-						size += mfsa.Length;
+						byte[] main_form_data = MainForm.ToByteArray();
+						fs.Write(main_form_data, 0, main_form_data.Length);
+						size += main_form_data.Length;
 					}
 					if (Draw != null) {
-						byte[] draws = Draw.ToByteArray();
-						fs.Write(draws, 0, draws.Length);
-						size += draws.Length;
+						byte[] draw_data = Draw.ToByteArray();
+						fs.Write(draw_data, 0, draw_data.Length);
+						size += draw_data.Length;
 					}
 					if (Designer != null) {
-						byte[] desia = Designer.ToByteArray();
-						fs.Write(desia, 0, desia.Length);
-						size += desia.Length;
+						byte[] designer_data = Designer.ToByteArray();
+						fs.Write(designer_data, 0, designer_data.Length);
+						size += designer_data.Length;
 					}
 					if (View != null) {
-						byte[] viewa = View.ToByteArray();
-						fs.Write(viewa, 0, viewa.Length);
-						size += viewa.Length;
+						byte[] view_data = View.ToByteArray();
+						fs.Write(view_data, 0, view_data.Length);
+						size += view_data.Length;
 					}
 					if (POV != null) {
-						byte[] povgs = POV.ToByteArray();
-						fs.Write(povgs, 0, povgs.Length);
-						size += povgs.Length;
+						byte[] pov_data = POV.ToByteArray();
+						fs.Write(pov_data, 0, pov_data.Length);
+						size += pov_data.Length;
 					}
 					if (CSV != null) {
-						byte[] csvsa = CSV.ToByteArray();
-						fs.Write(csvsa, 0, csvsa.Length);
-						size += csvsa.Length;
+						byte[] csv_data = CSV.ToByteArray();
+						fs.Write(csv_data, 0, csv_data.Length);
+						size += csv_data.Length;
 					}
 					fs.Close();
 					// A file with no blocks counts as a failed save even though an empty file was
