@@ -46,7 +46,7 @@ namespace RenveBex.FileInterface
                     // seek only make sure writing starts from an empty stream.
                     fs.SetLength(0);
 
-                    BinaryWriter writer = new BinaryWriter(fs as Stream);
+                    BinaryWriter writer = new BinaryWriter(fs);
                     writer.Seek(0, SeekOrigin.Begin);
                     // Binary must be non-null here; a null array throws inside the try and comes
                     // back as false with the message in Description.
