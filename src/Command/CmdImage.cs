@@ -245,9 +245,7 @@ namespace RenveBex.Command
         {
             // Every ID must have an engine; the Dictionary indexer throws KeyNotFoundException
             // otherwise.
-            Image bitmap_image = DrawEngins[image_id].MakePixelBitmap(width, height, margin);
-
-            return bitmap_image;
+            return DrawEngins[image_id].MakePixelBitmap(width, height, margin);
         }
 
         /// <summary>

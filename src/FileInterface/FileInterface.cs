@@ -326,8 +326,7 @@ namespace RenveBex.FileInterface
         public FIItem(byte[] source, int index)
         {
             // 属性拡張子(四文字以上は切り捨てています。)
-            string blockExtension = Encoding.UTF8.GetString(source, index, EXTENSION_LENGTH).Replace("\0", "");
-            Extension = blockExtension;
+            Extension = Encoding.UTF8.GetString(source, index, EXTENSION_LENGTH).Replace("\0", "");
             index += EXTENSION_LENGTH;
 
             // Itemサイズ
@@ -448,8 +447,7 @@ namespace RenveBex.FileInterface
         /// </summary>
         public FIBlock(byte[] source, int index)
         {
-            string bk = Encoding.UTF8.GetString(source, index, EXTENSION_LENGTH).Replace("\0", "");
-            Extension = bk;
+            Extension = Encoding.UTF8.GetString(source, index, EXTENSION_LENGTH).Replace("\0", "");
             index += EXTENSION_LENGTH;
 
             int sz = BitConverter.ToInt32(source, index);
