@@ -108,14 +108,14 @@ internal class BinaryFile : FIFile
                 List<byte> data = new List<byte>();
                 // Fields no longer than prefix plus suffix are skipped, so empty fields add no
                 // byte.
-                int num = prefix.Length + suffix.Length;
+                int affix_length = prefix.Length + suffix.Length;
                 while (!tfp.EndOfData)
                 {
-                    String[] lines = tfp.ReadFields();
-                    foreach (String element in lines)
+                    String[] fields = tfp.ReadFields();
+                    foreach (String element in fields)
                     {
 
-                        if (element.Length > num)
+                        if (element.Length > affix_length)
                         {
                             String hex = element;
                             if (prefix.Length > 0)

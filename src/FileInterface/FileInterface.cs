@@ -453,7 +453,7 @@ namespace RenveBex.FileInterface
             int sz = BitConverter.ToInt32(source, index);
             index += SIZE_LENGTH;
 
-            int it = BitConverter.ToInt16(source, index);
+            int item_count = BitConverter.ToInt16(source, index);
             index += (ITEM_COUNT_LENGTH + RESERVE_LENGTH);
 
             Items = new FICollection<FIItem>();
@@ -461,7 +461,7 @@ namespace RenveBex.FileInterface
             // Size comes out as 16.
             if (Extension.Length > 0 && sz > 0)
             {
-                for (int i = 0; i < it; ++i)
+                for (int i = 0; i < item_count; ++i)
                 {
                     FIItem item = new FIItem(source, index);
                     index += item.Size;
