@@ -337,14 +337,14 @@ namespace RenveBex.Command
                     // IDの作成
                     uint image_id = DM.AddImageData();
 
-                    DataModel.ImagePackage PK = DM.DataSet.ImageDatas[image_id];
-                    if (PK != null)
+                    DataModel.ImagePackage image_package = DM.DataSet.ImageDatas[image_id];
+                    if (image_package != null)
                     {
                         // 描画の作成
                         DefaultSettingDisplay(image_id, draw_area_width, draw_area_height, dpi_x, dpi_y);
                         // Display settings for the ID are made before the engine is built and
                         // registered under the same ID.
-                        DrawSystem.DrawEngine draw_engine = new DrawSystem.DrawEngine(PK);
+                        DrawSystem.DrawEngine draw_engine = new DrawSystem.DrawEngine(image_package);
                         draw_engine.Initialize();
                         DrawEngins.Add(image_id, draw_engine);
 
@@ -352,7 +352,7 @@ namespace RenveBex.Command
                         DM.DataSet.EnvAnimation.AddImage(image_id);
 
                         // 戻り値作成
-                        image_data_info.Add(new Notice.ImageDataInfo(image_id, PK.Name, new DrawImageBuffer(draw_engine.DrawImageBuffer),
+                        image_data_info.Add(new Notice.ImageDataInfo(image_id, image_package.Name, new DrawImageBuffer(draw_engine.DrawImageBuffer),
                             new DrawGuidFigure(DrawGuidFigure)));
                     }
                 }
