@@ -1,7 +1,7 @@
 namespace RenveBex.Notice
 {
     /// <summary>
-    /// Declared in NMImageSwitch.cs; the class is NMImageShow and sends NoticeCode.ImageShow.
+    /// Notice that asks the receiver to show the image of ImageID.
     /// </summary>
     internal class NMImageShow : NoticeMessage
     {
