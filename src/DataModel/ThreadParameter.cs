@@ -1,7 +1,3 @@
-using System.Windows;
-
-using RenveBex.FileInterface;
-
 namespace RenveBex.DataModel
 {
 /// <summary>
