@@ -180,7 +180,7 @@ namespace RenveBex.DataModel
             GridVisible = true;
             PixelVisible = true;
             SketchVisible = true;
-            PixelOpacity = 1.0d;
+            PixelOpacity = PIXEL_OPACITY_DEFAULT;
         }
     }
 }

@@ -10,7 +10,7 @@ namespace RenveBex.DataModel
         /// <summary>
         /// 1インチあたりのミリメートル
         /// </summary>
-        private const double MILLIMETER_PER_INCH = 25.4;
+        public const double MILLIMETER_PER_INCH = 25.4;
 
         public LayoutCode Layout { get; set; }
 

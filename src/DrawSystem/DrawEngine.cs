@@ -331,10 +331,10 @@ namespace RenveBex.DrawSystem
             // The scale is then whatever makes the figure fill the space inside the margin. For
             // example, 96 DPI and 38 mm give about 143.6 px, and a 400 px width with margin 20
             // gives a scale of about 2.506.
-            var pixel_width = ImageData.EnvDisplay.DpiX / 25.4 * figure_width;
+            var pixel_width = ImageData.EnvDisplay.DpiX / SettingDisplay.MILLIMETER_PER_INCH * figure_width;
             var scale_width = (width - margin * 2) / pixel_width;
 
-            var pixel_height = ImageData.EnvDisplay.DpiY / 25.4 * figure_height;
+            var pixel_height = ImageData.EnvDisplay.DpiY / SettingDisplay.MILLIMETER_PER_INCH * figure_height;
             var scale_height = (height - margin * 2) / pixel_height;
 
             // The smaller of the two scales is used so the whole figure fits both ways. It is
