@@ -796,17 +796,17 @@ namespace RenveBex.DrawSystem
                 // In the circular layout, ColumnPitch is the radial spacing of the rings. Ring c
                 // has radius (Offset - pitch/2) + pitch*c, giving ColumnCount + 1 circles that
                 // bound ColumnCount bands.
-                var row_pitch = ImageData.Parent.EnvPov.ColumnPitch;
-                var base_point_x = ImageData.Parent.EnvPov.Offset - row_pitch / 2.0;
+                var column_pitch = ImageData.Parent.EnvPov.ColumnPitch;
+                var base_point_x = ImageData.Parent.EnvPov.Offset - column_pitch / 2.0;
                 // RowCount spokes split the circle evenly. For example, 60 rows give a spacing of
                 // 6 degrees.
                 var sweep_angle = 360.0 / ImageData.Parent.EnvPov.RowCount;
 
-                var end_point_x = base_point_x + row_pitch * ImageData.Parent.EnvPov.ColumnCount;
+                var end_point_x = base_point_x + column_pitch * ImageData.Parent.EnvPov.ColumnCount;
 
                 for (int c = 0; c <= ImageData.Parent.EnvPov.ColumnCount; c++)
                 {
-                    var radius = new XVDouble(base_point_x + row_pitch * c);
+                    var radius = new XVDouble(base_point_x + column_pitch * c);
                     var diameter = new XVDouble(radius.Get() * 2);
 
                     // The ellipse's bounding box starts at (-r, +r) in real units, which DispY
@@ -845,11 +845,11 @@ namespace RenveBex.DrawSystem
                 var row_pitch = ImageData.Parent.EnvPov.RowPitch;
                 var colum_pitch = ImageData.Parent.EnvPov.ColumnPitch;
 
-                var base_point_x = row_pitch * ImageData.Parent.EnvPov.RowCount;
+                var end_point_x = row_pitch * ImageData.Parent.EnvPov.RowCount;
                 var end_point_y = colum_pitch * ImageData.Parent.EnvPov.ColumnCount;
 
                 var ax1 = DispX_ConsiderView(0);
-                var ax2 = DispX_ConsiderView(base_point_x);
+                var ax2 = DispX_ConsiderView(end_point_x);
                 var ay1 = DispY(0);
                 var ay2 = DispY(end_point_y);
 
@@ -888,11 +888,11 @@ namespace RenveBex.DrawSystem
         {
             if (ImageData.EnvDisplay.Layout == LayoutCode.Circle)
             {
-                var row_pitch = ImageData.Parent.EnvPov.ColumnPitch;
-                var base_point_x = ImageData.Parent.EnvPov.Offset - row_pitch / 2.0;
+                var column_pitch = ImageData.Parent.EnvPov.ColumnPitch;
+                var base_point_x = ImageData.Parent.EnvPov.Offset - column_pitch / 2.0;
                 var radius_in = base_point_x;
                 var diameter_in = base_point_x * 2;
-                var radius_out = base_point_x + row_pitch * ImageData.Parent.EnvPov.ColumnCount;
+                var radius_out = base_point_x + column_pitch * ImageData.Parent.EnvPov.ColumnCount;
                 var diameter_out = radius_out * 2;
 
                 var in_ax = DispX(-radius_in);
@@ -917,7 +917,7 @@ namespace RenveBex.DrawSystem
                 var row_pitch = ImageData.Parent.EnvPov.RowPitch;
                 var colum_pitch = ImageData.Parent.EnvPov.ColumnPitch;
 
-                var base_point_x = row_pitch * ImageData.Parent.EnvPov.RowCount;
+                var end_point_x = row_pitch * ImageData.Parent.EnvPov.RowCount;
                 var end_point_y = colum_pitch * ImageData.Parent.EnvPov.ColumnCount;
 
                 var ax = DispX_ConsiderView(0);
@@ -925,7 +925,7 @@ namespace RenveBex.DrawSystem
                 // The width is taken as a screen difference, so on the left side, where X is
                 // mirrored, it comes out negative. A rectangle of negative width is not filled,
                 // so there it starts from the figure's left edge instead.
-                var width = DispX_ConsiderView(base_point_x) - ax;
+                var width = DispX_ConsiderView(end_point_x) - ax;
                 var height = DispY(0) - ay;
                 var rect = new RectangleF(Math.Min(ax, ax + width), ay, Math.Abs(width), height);
 
