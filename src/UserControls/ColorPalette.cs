@@ -300,7 +300,7 @@ namespace RenveBex.UserControls
             {
                 ColorChip chip = (ColorChip)ctrl;
                 chip.ColorSample = palette[chip.ColorIndex];
-                _colors.Add((byte)chip.ColorIndex, palette[chip.ColorIndex]);
+                _colors.Add(chip.ColorIndex, palette[chip.ColorIndex]);
             }
         }
 
