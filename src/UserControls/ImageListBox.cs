@@ -181,7 +181,7 @@ namespace RenveBex.UserControls {
         public void AddItem(uint image_id, string image_name) {
             // Items past the 56th are silently ignored, which matches the 0~55 frame index range;
             // the count label only changes when an item is really added.
-            if (this.lvImage.Items.Count < 56) {
+            if (this.lvImage.Items.Count < DataModel.SettingPov.IMAGE_ENTRY_MAX) {
                 ListViewItem lvi = new ListViewItem(image_name);
                 // Name holds the ID as text for the key lookups in RemoveItem, RenameItem and
                 // ImageExist; Tag holds the boxed uint that the handlers unbox, so it must stay a
