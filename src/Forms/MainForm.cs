@@ -932,19 +932,19 @@ namespace RenveBex.Forms {
                         foreach (FIItem item in cf.General.Items) {
                             switch (item.Extension) {
                                 case "doc": {
-                                        string document_filename = item.GetValueToString();
+                                        string document_folder = item.GetValueToString();
                                         // A folder from the config file is taken only if it still
                                         // exists. Otherwise the default found in InitializeField,
                                         // or the empty writer folder, is kept.
-                                        if (Directory.Exists(document_filename)) {
-                                            this._document_folder = document_filename;
+                                        if (Directory.Exists(document_folder)) {
+                                            this._document_folder = document_folder;
                                         }
                                     }
                                     break;
                                 case "wrt": {
-                                        string write_filename = item.GetValueToString();
-                                        if (Directory.Exists(write_filename)) {
-                                            this._data_writer_folder = write_filename;
+                                        string data_writer_folder = item.GetValueToString();
+                                        if (Directory.Exists(data_writer_folder)) {
+                                            this._data_writer_folder = data_writer_folder;
                                         }
                                     }
                                     break;
