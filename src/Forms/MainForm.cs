@@ -2581,12 +2581,12 @@ namespace RenveBex.Forms {
             this.OM.MouseMove(iv, e);
 
             // ビュー周囲の文字列表示を行う。
-            double ratio_x = 0.0;
-            double ratio_y = 0.0;
+            double real_x = 0.0;
+            double real_y = 0.0;
             // The status bar shows the position converted by CM for this image, not the raw mouse
             // pixels.
-            this.CM.GetRealCoordinate(iv.ImageID, e.X, e.Y, out ratio_x, out ratio_y);
-            UpdateStatus_Coordinate(ratio_x, ratio_y);
+            this.CM.GetRealCoordinate(iv.ImageID, e.X, e.Y, out real_x, out real_y);
+            UpdateStatus_Coordinate(real_x, real_y);
 
             // 描画内容を更新する。
             this._update_view = true;
