@@ -14,7 +14,7 @@ namespace RenveBex.Operation
 		#region private フィールド
 
 		/// <summary>
-		/// The last hovered cell. It starts at 0,0, so a first hover on cell 0,0 posts no guide.
+		/// The last hovered cell. It starts at -1, so a first hover on any cell posts a guide.
 		/// </summary>
 		private int	_select_row = -1;
 		private int	_select_column = -1;
