@@ -238,8 +238,7 @@ namespace RenveBex.Tests
             try
             {
                 Pump(() => (form = Application.OpenForms.OfType<MainForm>().FirstOrDefault()) != null);
-                Wait(form, () => form.Visible && Field<TabControl>(form, "_image_tab") != null
-                    && Field<TabControl>(form, "_image_tab").SelectedTab != null);
+                Wait(form, () => form.Visible && Field<TabControl>(form, "_image_tab")?.SelectedTab != null);
                 body(form);
             }
             finally

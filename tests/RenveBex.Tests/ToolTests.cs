@@ -68,8 +68,7 @@ namespace RenveBex.Tests
                             seen.Add(Get<Label>(f, "lblVersion").Text);
                         }
                         if (f is MainForm && f.Visible && Get<ProgressDialog>(f, "_progress_dialog") == null
-                            && Get<Crownwood.Magic.Controls.TabControl>(f, "_image_tab") != null
-                            && Get<Crownwood.Magic.Controls.TabControl>(f, "_image_tab").TabPages.Count > 0)
+                            && Get<Crownwood.Magic.Controls.TabControl>(f, "_image_tab")?.TabPages.Count > 0)
                         {
                             seen.Add(splash != null && splash.IsDisposed ? "splash closed" : "splash open");
                             AppDomain.CurrentDomain.SetData("seen", seen.ToArray());

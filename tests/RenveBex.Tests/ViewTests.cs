@@ -443,8 +443,7 @@ namespace RenveBex.Tests
             _ui.SetApartmentState(ApartmentState.STA);
             _ui.Start();
             Assert.True(Pump(() => (_form = Application.OpenForms.OfType<MainForm>().FirstOrDefault()) != null));
-            Wait(() => _form.Visible && Field<TabControl>(_form, "_image_tab") != null
-                && Field<TabControl>(_form, "_image_tab").SelectedTab != null
+            Wait(() => _form.Visible && Field<TabControl>(_form, "_image_tab")?.SelectedTab != null
                 && Status("_status_scale") != "");
             // Selecting the first tab shows its status before the fit; this waits for the rest.
             Wait(() => _form.NoticeQueue.Count == 0 && _form.CM.RequestQueue.Count == 0);
